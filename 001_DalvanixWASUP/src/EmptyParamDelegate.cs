@@ -1,0 +1,7 @@
+namespace Dalvanix.WASUP
+{
+    /// <summary>
+    /// Parameterless callback for plain notifications that carry no data.
+    /// </summary>
+    public delegate void EmptyParamDelegate();
+}

@@ -241,7 +241,7 @@ namespace Dalvanix.WASUP
         #region Helper Functions
         protected string TrimNullTerminator(string str)
         {
-            int pos = str.IndexOf("\0", StringComparison.CurrentCulture);
+            int pos = str.IndexOf('\0');
             if (pos < 0)
             {
                 return str;

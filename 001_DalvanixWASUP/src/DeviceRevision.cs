@@ -50,7 +50,7 @@ namespace Dalvanix.WASUP
 
         public string TrimNullTerminator(string str)
         {
-            int end = str.IndexOf("\0");
+            int end = str.IndexOf('\0');
             if (end < 0)
                 return str;
             return str.Substring(0, end);

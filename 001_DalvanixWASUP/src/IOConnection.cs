@@ -705,7 +705,7 @@ namespace Dalvanix.WASUP
 			using (DalvanixStream stream = OpenStream(SpaceId, (byte)AccessModes.CreateWrite))
 			{
 				stream.Position = 0;
-				int WrittenRecords = stream.Write(BinFile.m_buffer, 0, BinFile.EndAddress, (int)stream.MaxReadWriteSize);
+				int WrittenRecords = stream.Write(BinFile.m_buffer, 0, BinFile.EndAddress, stream.MaxReadWriteSize);
 				if (WrittenRecords == BinFile.EndAddress)
 				{
 					bRet = true;

@@ -1,0 +1,10 @@
+namespace Dalvanix.WASUP
+{
+	/// <summary>
+	/// Qualifier byte of an OpenConnection request.
+	/// </summary>
+	public enum ConnectionQualifiers
+	{
+		AssignedAccess = 1
+	}
+}

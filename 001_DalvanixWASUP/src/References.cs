@@ -1,0 +1,10 @@
+namespace Dalvanix.WASUP
+{
+	/// <summary>
+	/// Reserved values sent in packets.
+	/// </summary>
+	public enum References
+	{
+		SensorPortAuto = 0xFF
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dalvanix.WASUP
+{
+	/// <summary>
+	/// Operations of MiscCommands.TimeCommand.
+	/// </summary>
+	public enum TimeCommand
+	{
+		GetTime = 0,
+		SetTime = 1
+	}
+}

@@ -1,0 +1,58 @@
+// Stands in for Telerik UI for WPF: RadTimeBar, reduced to the selected time range it holds.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Windows;
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// Holds a selected period. SelectionChanged is raised once, through the dispatcher, after
+    /// either end or both change, so that handlers read both ends as set.
+    /// </summary>
+    public class RadTimeBar : Control
+    {
+        private bool changePending;
+
+        public static readonly DependencyProperty SelectionStartProperty = DependencyProperty.Register(
+            "SelectionStart", typeof(DateTime), typeof(RadTimeBar), new PropertyMetadata(DateTime.Today, OnSelectionChanged));
+        public static readonly DependencyProperty SelectionEndProperty = DependencyProperty.Register(
+            "SelectionEnd", typeof(DateTime), typeof(RadTimeBar), new PropertyMetadata(DateTime.Today, OnSelectionChanged));
+        public static readonly RoutedEvent SelectionChangedEvent = EventManager.RegisterRoutedEvent(
+            "SelectionChanged", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadTimeBar));
+
+        public DateTime SelectionStart
+        {
+            get { return (DateTime)GetValue(SelectionStartProperty); }
+            set { SetValue(SelectionStartProperty, value); }
+        }
+
+        public DateTime SelectionEnd
+        {
+            get { return (DateTime)GetValue(SelectionEndProperty); }
+            set { SetValue(SelectionEndProperty, value); }
+        }
+
+        public TimeSpan MinSelectionRange { get; set; }
+        public TimeSpan MaxSelectionRange { get; set; }
+
+        public event RadRoutedEventHandler SelectionChanged
+        {
+            add { AddHandler(SelectionChangedEvent, value); }
+            remove { RemoveHandler(SelectionChangedEvent, value); }
+        }
+
+        private static void OnSelectionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadTimeBar bar = (RadTimeBar)d;
+            if (bar.changePending)
+                return;
+            bar.changePending = true;
+            bar.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                bar.changePending = false;
+                bar.RaiseEvent(new RadRoutedEventArgs(SelectionChangedEvent, bar));
+            }));
+        }
+    }
+}

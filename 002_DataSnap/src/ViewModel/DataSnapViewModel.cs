@@ -369,6 +369,17 @@ namespace DataSnap.ViewModel
             Version = ver;
         }
 
+        /// <summary>
+        /// Releases the database context. The port belongs to the caller and stays open.
+        /// </summary>
+        public void Dispose()
+        {
+            if (Context != null)
+            {
+                Context.Dispose();
+            }
+        }
+
 
         /// <summary>
         /// Each log is routed by its flags, with status checked before error; anything that is
@@ -428,25 +439,28 @@ namespace DataSnap.ViewModel
             return Context.SensorlogDBs.Where(o => !o.Sensorid.Equals(0)).Max(o => o.Time);
         }
 
-        public DateTime GetLastLogTime(uint sensorid)
+        /// <summary>
+        /// Null when the sensor has no logs.
+        /// </summary>
+        public DateTime? GetLastLogTime(uint sensorid)
         {
-            return Context.SensorlogDBs.Where(o => o.Sensorid.Equals(sensorid)).Max(o => o.Time);
+            return Context.SensorlogDBs.Where(o => o.Sensorid.Equals(sensorid)).Max(o => (DateTime?)o.Time);
         }
 
-        public DateTime GetFirstLogTime(uint sensorid)
+        public DateTime? GetFirstLogTime(uint sensorid)
         {
-            return Context.SensorlogDBs.Where(o => o.Sensorid.Equals(sensorid)).Min(o => o.Time);
+            return Context.SensorlogDBs.Where(o => o.Sensorid.Equals(sensorid)).Min(o => (DateTime?)o.Time);
         }
 
         /// <summary>
         /// Returns the highest log id across the sensor, error and status tables. For example,
-        /// maxima of 40, 55 and 12 give 55.
+        /// maxima of 40, 55 and 12 give 55. An empty table counts as 0.
         /// </summary>
         public ulong GetLastLogId()
         {
-            long sens = Context.SensorlogDBs.Max(o => o.Logid);
-            long err = Context.ErrorlogDBs.Max(o => o.Logid);
-            long stat = Context.StatuslogDBs.Max(o => o.Logid);
+            long sens = Context.SensorlogDBs.Max(o => (long?)o.Logid) ?? 0;
+            long err = Context.ErrorlogDBs.Max(o => (long?)o.Logid) ?? 0;
+            long stat = Context.StatuslogDBs.Max(o => (long?)o.Logid) ?? 0;
 
             long max = sens;
             if(err > max)

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows;
-using System.Windows.Threading;
 
 namespace DataSnap.ViewModel
 {

@@ -519,7 +519,8 @@ namespace DataSnap.ViewModel
                                     var headerSQL = "INSERT INTO waveheader (waveid,sensorid,scanstart,numpoints,initialvolts,steadystate,time) VALUES (@waveid,@sensorid,@scanstart,@numpoints,@initialvolts,@steadystate,@time)";
                                     var waveSQL = "INSERT INTO wavedata (waveid,wavetime,wavevoltage) VALUES (@waveid,@wavetime,@wavevoltage)";
                                     // id is the waveid attached to every point written below. It
-                                    // changes only when the lookup or a header insert sets it.
+                                    // changes only when the lookup or a header insert sets it; a
+                                    // duplicate header sets -1, and its points are not written.
                                     long id = 0L;
                                     if (waveformlogs.Count > 0)
                                     {
@@ -567,11 +568,12 @@ namespace DataSnap.ViewModel
                                             catch (SqlCeException ex)
                                             {
                                                 // A duplicate header is logged at debug level and
-                                                // skipped. The transaction stays open and the loop
-                                                // moves on.
+                                                // skipped with its points, which were stored with it.
+                                                // The transaction stays open and the loop moves on.
                                                 if (ex.Message.ToLower().Contains("duplicate"))
                                                 {
                                                     log.DebugFormat("a duplicate header was found. this is ok. Continuing. LogId:{0} SensorId: {1} time:{2} [sqlexception: {3}]", l.LogId, l.SensorId, l.LogDateTime, ex.Message);
+                                                    id = -1;
                                                 }
                                                 else
                                                 {
@@ -584,7 +586,7 @@ namespace DataSnap.ViewModel
 
                                             }
                                         }
-                                        else
+                                        else if (id >= 0)
                                         {
                                             cmd.CommandText = waveSQL;
                                             cmd.Prepare();

@@ -136,7 +136,7 @@ namespace DataSnap.ViewModel
                 if (String.IsNullOrEmpty(str)) return str;
                 // IndexOf returns -1 when there is no NUL, so Substring throws and the catch
                 // returns the string unchanged.
-                return str.Substring(0, str.IndexOf("\0"));
+                return str.Substring(0, str.IndexOf('\0'));
             }
             catch
             {

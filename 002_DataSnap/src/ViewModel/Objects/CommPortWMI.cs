@@ -285,7 +285,7 @@ namespace DataSnap.ViewModel.Objects
         public CommPortWMIList()
             : base()
         {
-            List<CommPortWMI> lst = Util.Utils.GetDataSnapsWMI();
+            List<CommPortWMI> lst = Utils.GetDataSnapsWMI();
             AddRange(lst);
         }
     }

@@ -155,7 +155,7 @@ namespace DataSnap.ViewModel.Objects
                 {
                     if (value.Length == 3)
                     {
-                        this.SDIVersion = string.Format("{0}.{1}", value[0], value[2]);
+                        this.SDIVersion = string.Format("{0}{1}", value[0], value[2]);
                     }
                     else if (value.Length == 2)
                     {

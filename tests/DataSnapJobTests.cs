@@ -36,7 +36,7 @@ namespace SnapView.Tests
 	public class DataSnapJobTests
 	{
 		static readonly ResourceManager Strings = new ResourceManager("DataSnap.Resources.Resources", typeof(SensorLog).Assembly);
-		internal static readonly List<ReadingDescription> Descriptions = new List<ReadingDescription> { new ReadingDescription("DalvanixTDR315", "Moisture [%]", "Temperature [C]", "Permittivity []", "BEC [uS/cm]", "PWEC [uS/cm]") };
+		internal static readonly List<ReadingDescription> Descriptions = new List<ReadingDescription> { new ReadingDescription("Dalvanix TDR315", "Moisture [%]", "Temperature [C]", "Permittivity []", "BEC [uS/cm]", "PWEC [uS/cm]") };
 
 		internal static string Text(string key) { return Strings.GetString(key); }
 

@@ -459,7 +459,7 @@ namespace DataSnap.ViewModel.Objects
                         this.Id = cid;
                     }
 
-                    this.CompanyModel = string.Format("{0}{1}", this.Company.PadRight(8), this.Model);
+                    this.CompanyModel = string.Format("{0}{1}", this.Company.PadRight(9), this.Model);
                 }
             }
             if (list.ContainsKey(R1))
@@ -496,7 +496,7 @@ namespace DataSnap.ViewModel.Objects
             this.Model = db.Model;
             if (this.Company != null && this.Model != null)
             {
-                this.CompanyModel = string.Format("{0}{1}", this.Company.PadRight(8), this.Model);
+                this.CompanyModel = string.Format("{0}{1}", this.Company.PadRight(9), this.Model);
             }
             else
             {

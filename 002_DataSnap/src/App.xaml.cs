@@ -1,7 +1,6 @@
 using System.Data.SqlServerCe;
 using System.Windows;
 using DataSnap.Resources;
-using DataSnap.View;
 using DataSnap.ViewModel;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Threading;
@@ -19,6 +18,10 @@ namespace DataSnap
         /// </summary>
         static App()
         {
+            // log4net takes its appenders from the "log4net" section of the program's config
+            // file, which writes trace\Snap.trc.
+            log4net.Config.XmlConfigurator.Configure();
+
             // Captures the UI thread's dispatcher so background work can marshal property changes
             // back onto it.
             DispatcherHelper.Initialize();

@@ -7,9 +7,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 using log4net;
-using DataSnap.ViewModel.Analytic;
 using DataSnap.ViewModel;
-using DataSnap.ViewModel.Extensions;
 using GalaSoft.MvvmLight.Threading;
 using System.Threading;
 

@@ -14,20 +14,10 @@ using Telerik.Windows.Controls.GridView;
 using System.Data;
 using DataSnap;
 using DataSnap.ViewModel;
-using DataSnap.Core;
-using DataSnap.DalvanixData;
-using DataSnap.WindowsForms.Controls.DalvanixWwf;
 using Dalvanix.WASUP;
-using DataSnap.WindowsForms.Controls.Graphing;
-using DataSnap.WindowsForms.Controls.DataGrid;
 using log4net;
 using System.Reflection;
-using DataSnap.Datalog;
-using DataSnap.WindowsForms.Models;
-using DataSnap.WindowsForms.Controls.DataPanel.AggregateData;
 using SnapView.ViewModel;
-using SnapView.datamodels;
-using SnapView.Dalvanixwwf;
 using System.Windows.Threading;
 
 namespace SnapView.Views

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using SnapView.Helpers;
 using System.Collections.Generic;
 using System.Linq;
-using DataSnap.WasupHelper;
 using SnapView.ViewModel;
 using log4net;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using DA = DataSnap.ViewModel.Data.DataAccess;
 using DataSnap.ViewModel.Objects;
 using log4net;
 using SnapView.Views;
-using SnapView.ViewModels;
 
 
 namespace SnapView.Views

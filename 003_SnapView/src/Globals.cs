@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Security.Principal;
 using log4net;
 using System.Windows.Input;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace SnapView
 {
@@ -79,8 +80,12 @@ namespace SnapView
             Globals.MainWindow.Cursor = System.Windows.Input.Cursors.Arrow;
         }        
 
+        /// <summary>
+        /// MainWindow shows the text through its "update_status" registration.
+        /// </summary>
         public static void ModifyStatusText(String msg)
         {
+            Messenger.Default.Send<StatusMsg>(new StatusMsg(msg), "update_status");
         }
 
         public static Boolean IsUserAdmin() {           

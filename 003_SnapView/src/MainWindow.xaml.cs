@@ -8,8 +8,6 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using SnapView.ViewModel;
-using SnapLib;
-using SnapView.Viewmodel;
 using SnapView.Views;
 
 namespace SnapView
@@ -60,7 +58,14 @@ namespace SnapView
             // loaded.
             InitializeComponent();
 
+            // The splash stays up until Window_Loaded has finished and calls EndDisplay.
+            SplashWindow.BeginDisplay();
             SplashWindow.Loading("Loading...");
+
+            // The stored skin is applied here only, so a change from the Theme menu takes effect
+            // after a restart. As in Window_Loaded, any skin other than "whiteskin" is BlueSkin.
+            String skin = Properties.Settings.Default.Skin.ToLower().Equals("whiteskin") ? "WhiteSkin" : "BlueSkin";
+            Application.Current.Resources.MergedDictionaries.Add((ResourceDictionary)Application.Current.FindResource(skin));
 
             // get the version to set in AppDomain for use in obtaining AppData directory
             System.Reflection.AssemblyName assembly = System.Reflection.Assembly.GetExecutingAssembly().GetName();
@@ -170,10 +175,14 @@ namespace SnapView
         #region HandleStatusUpdate
 
         /// <summary>
-        /// Intentionally empty. The registration only needs a target.
+        /// Shows the text of a status message, such as the one Globals.ModifyStatusText sends, in
+        /// the status line at the bottom of the window. The senders keep the UI thread busy, so
+        /// the pending render work is run here, as SplashWindow does, for the text to appear.
         /// </summary>
         private void HandleStatusUpdate(StatusMsg sMsg)
         {
+            txtStatus.Text = sMsg.Text;
+            txtStatus.Dispatcher.Invoke(DispatcherPriority.Render, new Action(() => { }));
         }
 
         #endregion

@@ -45,6 +45,13 @@ namespace SnapView.Views
         public ObservableCollection<SensorLog> StatusLogs { get { return (ObservableCollection<SensorLog>)GetValue(StatusLogsProperty); } set { SetValue(StatusLogsProperty, value); NotifyPropertyChanged("StatusLogs"); } }
 
         /// <summary>
+        /// Bound to the grids' IsBusy; true while logs are being loaded into the tables.
+        /// </summary>
+        public static DependencyProperty IsBusyProperty = DependencyProperty.Register("IsBusy",
+           typeof(bool), typeof(DataView), null);
+        public bool IsBusy { get { return (bool)GetValue(IsBusyProperty); } set { SetValue(IsBusyProperty, value); NotifyPropertyChanged("IsBusy"); } }
+
+        /// <summary>
         /// Star weights are relative: two rows at HalfScreen (2*) split the space evenly, just as
         /// two rows at 1* would. NoScreen is a fixed 0 that hides a row.
         /// </summary>
@@ -353,6 +360,7 @@ namespace SnapView.Views
        
        private void AddSensorData(SensorSnap ss)
         {
+            IsBusy = true;
             try
             {
                 DataSnapViewModel dsvm = new DataSnapViewModel(ss.SnapId);
@@ -393,6 +401,7 @@ namespace SnapView.Views
             {
                 log.ErrorFormat("DataView.GetSensorData err:{0}", err.Message);
             }
+            IsBusy = false;
         }
 
        private void GetSensorDataOrig()
@@ -402,6 +411,7 @@ namespace SnapView.Views
             SensorLogs.Clear();
             ErrorLogs.Clear();
             StatusLogs.Clear();
+            IsBusy = true;
 
             try
             {
@@ -482,6 +492,7 @@ namespace SnapView.Views
             {
                 log.ErrorFormat("DataView.GetSensorData err:{0}", err.Message);
             }
+            IsBusy = false;
         }
 
         #region buttons
@@ -683,19 +694,41 @@ namespace SnapView.Views
             Globals.SwitchView(new ExportDataView());
         }
 
+        /// <summary>
+        /// Rebuilds the datafolder table from every logger database in the data folder, as a sync
+        /// does at its end, then reopens the page so the tree shows the rebuilt table.
+        /// </summary>
         private void btnRepair_Click(object sender, RoutedEventArgs e)
         {
-
+            try
+            {
+                Utils.UpdateSnapFolder();
+                Globals.SwitchView(new DataView());
+            }
+            catch (Exception err)
+            {
+                log.ErrorFormat("DataView.btnRepair_Click err:{0}", err.Message);
+            }
         }
 
+        /// <summary>
+        /// Selects every row of the three tables and deletes them through the Delete button's
+        /// path, with its confirmation.
+        /// </summary>
         private void btnDeleteAll_Click(object sender, RoutedEventArgs e)
         {
-
+            grdLog.SelectAll();
+            grdLogError.SelectAll();
+            grdLogStatus.SelectAll();
+            btnDelete_Click(sender, e);
         }
 
+        /// <summary>
+        /// The grids' context menu item; it deletes the selected rows as the Delete button does.
+        /// </summary>
         private void mnuDelSystem_Click(object sender, Telerik.Windows.RadRoutedEventArgs e)
         {
-
+            btnDelete_Click(sender, e);
         }
         #endregion
 

@@ -12,7 +12,6 @@ using System.Windows.Media;
 using DataSnap.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
-using SnapView.Messages;
 using SnapView.Resources;
 using SnapView.ViewModel;
 using Telerik.Windows.Controls;
@@ -363,11 +362,72 @@ namespace SnapView.Views
             Globals.vm.SelectionEnd = timeBarChart.SelectionEnd;
             UpdateSeries();
         }
+        /// <summary>
+        /// Fills the list above the chart with each plotted reading's value at the trackball. An
+        /// entry is named "sensor reading", the name treeData_Unchecked removes it by.
+        /// </summary>
+        private void ChartTrackBallBehavior_TrackInfoUpdated(object sender, TrackBallInfoEventArgs e) {
+            this.DataPoints.Clear();
+            foreach (DataPointInfo point in e.Context.DataPointInfos) {
+                SeriesDefinition sd = ActiveSeries[point.Series.Tag.ToString()];
+                var dp = (Telerik.Charting.CategoricalDataPoint)point.DataPoint;
+                this.DataPoints.Add(new DataPointDefinition(String.Format("{0} {1}", sd.Snap.SensorName, sd.Snap.ReadingName), dp.Value, dp.Category, sd.Color));
+            }
+        }
+        /// <summary>
+        /// Writes the plotted series to a CSV file, one line per point: time, logger, sensor,
+        /// reading and the value the series plots at that time.
+        /// </summary>
         private void btnExport_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
+                Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+                sfd.DefaultExt = App.CSVExtension;
+                sfd.Filter = App.CSVFilter;
+                sfd.FilterIndex = 1;
+                sfd.AddExtension = true;
+                sfd.FileName = String.Format("{0}_{1}.{2}", App.DataSnapExport, DateTime.Now.ToString("ddMMyyyyHHmm"), App.CSVExtension);
+                if (sfd.ShowDialog() == true)
+                {
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(sfd.FileName))
+                    {
+                        sw.WriteLine(String.Format("{0},{1},{2},{3},{4}", App.Time, App.DataSnapName, App.SensorName, App.Reading, App.Value));
+                        foreach (var item in this.ActiveSeries)
+                        {
+                            LineSeries series = (LineSeries)GetSeries(item.Key);
+                            foreach (SensorLog sl in item.Value.Logs)
+                            {
+                                sw.WriteLine(String.Format("{0},{1},{2},{3},{4}", sl.LogDateTime, item.Value.Snap.SnapName, item.Value.Snap.SensorName, item.Value.Snap.ReadingName, series.ValueBinding.GetValue(sl)));
+                            }
+                        }
+                    }
+                    TD.MessageBoxInfo(App.Export, App.ExportSuccess, "");
+                }
+            }
+            catch (Exception ex)
+            {
+                log.ErrorFormat("GraphView.btnExport_Click err:{0}", ex.Message);
+                TD.MessageBoxError(App.Export, App.ExportFailure, ex.Message);
+            }
         }
+        /// <summary>
+        /// Prints the chart as it is shown.
+        /// </summary>
         private void btnPrint_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
+                PrintDialog pd = new PrintDialog();
+                if (pd.ShowDialog() == true)
+                {
+                    pd.PrintVisual(this.chart, App.DataSnap);
+                }
+            }
+            catch (Exception ex)
+            {
+                log.ErrorFormat("GraphView.btnPrint_Click err:{0}", ex.Message);
+            }
         }
 
         /// <summary>

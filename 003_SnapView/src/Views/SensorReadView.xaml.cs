@@ -130,7 +130,11 @@ namespace SnapView.Views {
         }
 
         private void btnReadAllSensors_Click(object sender, RoutedEventArgs e) {
-            GetAllSensorDataThread();
+            // Same pairing as Read Sensors: GetAllSensorData and the completed handler enable
+            // sync again.
+            if (Globals.vm.DisableSync()) {
+                GetAllSensorDataThread();
+            }
         }
 
         /// <summary>
@@ -166,7 +170,8 @@ namespace SnapView.Views {
             else {
                 ReadWorkerArgs args = (ReadWorkerArgs)e.Argument;
                 try {
-                    results = GetSelectedSensorData(args.Sensors);
+                    // ReadWorkerArgs() asks for all sensors, ReadWorkerArgs(list) for the list.
+                    results = args.IsAllSensors ? GetAllSensorData() : GetSelectedSensorData(args.Sensors);
                     if (results.IsCanceled)
                         e.Cancel = true;
                     results.Operation = args.Operation;
@@ -503,6 +508,12 @@ namespace SnapView.Views {
         private void GetAllSensorDataThread() {
             if ((!ReadWorker.IsBusy) && (!ReadStatusWorker.IsBusy)) {
                 Sensors.Clear();
+                // Every sensor is listed, so the progress handler and Copy Data cover all of them.
+                foreach (var snap in Snaps) {
+                    foreach (var sensor in snap.Sensors) {
+                        Sensors.Add(sensor);
+                    }
+                }
                 IsReading = true;
                 ReadWorker.RunWorkerAsync(new ReadWorkerArgs());
             }

@@ -1,5 +1,6 @@
 // Stands in for Telerik UI for WPF: RadGridView over the WPF DataGrid, with CSV export.
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
@@ -45,6 +46,22 @@ namespace Telerik.Windows.Controls
         public RadGridView()
         {
             ColumnGroups = new ObservableCollection<GridViewColumnGroup>();
+            // Rows are added only where the grid is told to show an insert row, which SnapView never does.
+            CanUserAddRows = false;
+        }
+
+        /// <summary>
+        /// A source that is not a list, such as a query, is read into a list, so that its rows can be
+        /// edited in place.
+        /// </summary>
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            if (newValue != null && !(newValue is IList))
+            {
+                SetCurrentValue(ItemsSourceProperty, newValue.Cast<object>().ToList());
+                return;
+            }
+            base.OnItemsSourceChanged(oldValue, newValue);
         }
 
         public bool IsBusy

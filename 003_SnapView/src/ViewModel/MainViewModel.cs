@@ -935,7 +935,8 @@ namespace SnapView.ViewModel
         {
             var query = from q in ContextSnapView.DatafolderDBs
                         select new SensorSnap(q.Snapid, q.Snapname, 0);
-            return query.Distinct().ToList();
+            // SensorSnap has no value equality, so the loggers are told apart by their id.
+            return query.GroupBy(s => s.SnapId).Select(g => g.First()).ToList();
         }
 
         public List<SensorSnap> GetSensorsFromFolderDB(string snapid)

@@ -33,6 +33,17 @@ namespace Telerik.Windows.Controls
             set { SetValue(SelectionEndProperty, value); }
         }
 
+        /// <summary>The whole period the bar spans and the part of it in view; the stand-in draws neither.</summary>
+        public static readonly DependencyProperty PeriodStartProperty = DependencyProperty.Register("PeriodStart", typeof(DateTime), typeof(RadTimeBar));
+        public static readonly DependencyProperty PeriodEndProperty = DependencyProperty.Register("PeriodEnd", typeof(DateTime), typeof(RadTimeBar));
+        public static readonly DependencyProperty VisiblePeriodStartProperty = DependencyProperty.Register("VisiblePeriodStart", typeof(DateTime), typeof(RadTimeBar));
+        public static readonly DependencyProperty VisiblePeriodEndProperty = DependencyProperty.Register("VisiblePeriodEnd", typeof(DateTime), typeof(RadTimeBar));
+
+        public DateTime PeriodStart { get { return (DateTime)GetValue(PeriodStartProperty); } set { SetValue(PeriodStartProperty, value); } }
+        public DateTime PeriodEnd { get { return (DateTime)GetValue(PeriodEndProperty); } set { SetValue(PeriodEndProperty, value); } }
+        public DateTime VisiblePeriodStart { get { return (DateTime)GetValue(VisiblePeriodStartProperty); } set { SetValue(VisiblePeriodStartProperty, value); } }
+        public DateTime VisiblePeriodEnd { get { return (DateTime)GetValue(VisiblePeriodEndProperty); } set { SetValue(VisiblePeriodEndProperty, value); } }
+
         public TimeSpan MinSelectionRange { get; set; }
         public TimeSpan MaxSelectionRange { get; set; }
 

@@ -416,12 +416,12 @@ namespace SnapView.Views
             try
             {
 
-                // Every checked node whose tag is a SensorSnap is reloaded here, including tags
-                // with IsReading set, which the Checked handler skips. Snap nodes hold a bare id
+                // Every checked node whose tag is a SensorSnap is reloaded here, except tags with
+                // IsReading set, which the Checked handler skips too. Snap nodes hold a bare id
                 // in Tag, so they fail the type test.
                 foreach (RadTreeViewItem rsi in treeSensor.CheckedItems)
                 {
-                    if (rsi.Tag is SensorSnap)
+                    if (rsi.Tag is SensorSnap && !(rsi.Tag as SensorSnap).IsReading)
                     {
                         SensorSnap ss = rsi.Tag as SensorSnap;
 

@@ -1,10 +1,12 @@
 // Stands in for Telerik UI for WPF: RadTreeViewItem over the WPF TreeViewItem, with a
-// three-state IsChecked.
+// three-state IsChecked and a check box bound to it.
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows;
 
@@ -67,6 +69,35 @@ namespace Telerik.Windows.Controls
         {
             base.OnItemsChanged(e);
             RadTreeView.Adopt(this, e);
+        }
+
+        /// <summary>
+        /// Shows a check box before the header where the tree shows option elements
+        /// (IsOptionElementsEnabled, or ItemsOptionListType CheckList or CheckBoxes) and the item's
+        /// own ItemsOptionListType is not None or NoCheckBoxes.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            RadTreeView tree = ParentTreeView;
+            if (tree != null && ItemsOptionListType != OptionListType.None && ItemsOptionListType != OptionListType.NoCheckBoxes
+                && (tree.IsOptionElementsEnabled || tree.ItemsOptionListType == OptionListType.CheckList || tree.ItemsOptionListType == OptionListType.CheckBoxes))
+            {
+                FrameworkElementFactory box = new FrameworkElementFactory(typeof(CheckBox));
+                box.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsChecked")
+                {
+                    RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadTreeViewItem), 1)
+                });
+                box.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+                box.SetValue(MarginProperty, new Thickness(0, 0, 4, 0));
+                FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter));
+                header.SetBinding(ContentPresenter.ContentProperty, new Binding());
+                FrameworkElementFactory panel = new FrameworkElementFactory(typeof(StackPanel));
+                panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+                panel.AppendChild(box);
+                panel.AppendChild(header);
+                HeaderTemplate = new DataTemplate { VisualTree = panel };
+            }
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)

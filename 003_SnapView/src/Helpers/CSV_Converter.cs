@@ -221,9 +221,9 @@ namespace SnapView.Helpers
 
                 AddString(waveform.Sensor.Tag);
                 AddString(waveform.Sensor.cfg.Model);
-                // The reading's serial number is preferred; the configured one is used when it is
-                // null.
-                if (waveform.Sensor.reading.SerialNumber != null)
+                // The reading's serial number is preferred; the configured one is used when the
+                // reading or its serial number is null.
+                if (waveform.Sensor.reading != null && waveform.Sensor.reading.SerialNumber != null)
                 {
                     AddString(waveform.Sensor.reading.SerialNumber.ToString());
                 }

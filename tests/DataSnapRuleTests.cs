@@ -96,6 +96,19 @@ namespace SnapView.Tests
 			Assert.Equal(String.Format(Text("MaxSensorCountReached"), 10), Assert.Throws<Exception>(() => vm.AddSingleSensor(wasup, Descriptions)).Message);
 		}
 
+		[Fact]
+		public void AddingOneSensor_AtAnAddressInUse_MovesItToAFreeOne()
+		{
+			var logger = new DataSnapLogger { SerialId = 0x9106 };
+			Configured(logger, "5", 600111, "Unplugged").Present = false;
+			var added = logger.AddSensor("5", 512999);
+			var vm = Open(logger, out var wasup);
+			vm.AddSingleSensor(wasup, Descriptions);
+
+			Assert.NotEqual("5", added.Address);
+			Assert.Equal(new[] { "5", added.Address }, vm.Sensors.Select(s => s.Address));
+		}
+
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]

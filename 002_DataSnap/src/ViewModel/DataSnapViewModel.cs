@@ -834,9 +834,9 @@ namespace DataSnap.ViewModel
                     if (findId == null)
                     {
                         int cnt = Sensors.Where(o => o.Address.Equals(foundSensor.Address)).Count();
-                        // In this branch the address is replaced only if it is "0" or if more than
-                        // one configured sensor already uses it.
-                        if ((foundSensor.Address == "0") || (cnt > 1)) // don't use special addresses
+                        // As above, the address is replaced if it is "0" or if a configured sensor
+                        // already uses it.
+                        if ((foundSensor.Address == "0") || (cnt > 0)) // don't use special addresses
                         {
                             string address = GetNextValidSensorAddress();
                             ChangeSensorAddress(wasup, foundSensor.Address, address);

@@ -71,10 +71,33 @@ namespace Telerik.Windows.Controls
             RadTreeView.Adopt(this, e);
         }
 
+        // The header of a checkable item: a check box bound to the item's IsChecked, then the header.
+        private static readonly DataTemplate CheckBoxHeader = CreateCheckBoxHeader();
+
+        private static DataTemplate CreateCheckBoxHeader()
+        {
+            FrameworkElementFactory box = new FrameworkElementFactory(typeof(CheckBox));
+            box.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsChecked")
+            {
+                RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadTreeViewItem), 1)
+            });
+            box.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            box.SetValue(MarginProperty, new Thickness(0, 0, 4, 0));
+            FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter));
+            header.SetBinding(ContentPresenter.ContentProperty, new Binding());
+            FrameworkElementFactory panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            panel.AppendChild(box);
+            panel.AppendChild(header);
+            DataTemplate template = new DataTemplate { VisualTree = panel };
+            template.Seal();
+            return template;
+        }
+
         /// <summary>
-        /// Shows a check box before the header where the tree shows option elements
-        /// (IsOptionElementsEnabled, or ItemsOptionListType CheckList or CheckBoxes) and the item's
-        /// own ItemsOptionListType is not None or NoCheckBoxes.
+        /// Shows the check box where the tree shows option elements (IsOptionElementsEnabled, or
+        /// ItemsOptionListType CheckList or CheckBoxes) and the item's own ItemsOptionListType is
+        /// not None or NoCheckBoxes.
         /// </summary>
         public override void OnApplyTemplate()
         {
@@ -82,22 +105,7 @@ namespace Telerik.Windows.Controls
             RadTreeView tree = ParentTreeView;
             if (tree != null && ItemsOptionListType != OptionListType.None && ItemsOptionListType != OptionListType.NoCheckBoxes
                 && (tree.IsOptionElementsEnabled || tree.ItemsOptionListType == OptionListType.CheckList || tree.ItemsOptionListType == OptionListType.CheckBoxes))
-            {
-                FrameworkElementFactory box = new FrameworkElementFactory(typeof(CheckBox));
-                box.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsChecked")
-                {
-                    RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(RadTreeViewItem), 1)
-                });
-                box.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
-                box.SetValue(MarginProperty, new Thickness(0, 0, 4, 0));
-                FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter));
-                header.SetBinding(ContentPresenter.ContentProperty, new Binding());
-                FrameworkElementFactory panel = new FrameworkElementFactory(typeof(StackPanel));
-                panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
-                panel.AppendChild(box);
-                panel.AppendChild(header);
-                HeaderTemplate = new DataTemplate { VisualTree = panel };
-            }
+                HeaderTemplate = CheckBoxHeader;
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)

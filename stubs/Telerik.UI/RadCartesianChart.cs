@@ -15,11 +15,13 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// Draws each series as a line over the range of all points, or the range its LinearAxis
     /// fixes; Zoom scales and PanOffset shifts the drawing. No axes, labels or legend are drawn.
+    /// With a ChartPanAndZoomBehavior, the mouse wheel zooms and a left-button drag pans.
     /// </summary>
     public class RadCartesianChart : Control
     {
         private Size zoom = new Size(1, 1);
         private Point panOffset;
+        private Point? dragFrom;
 
         public RadCartesianChart()
         {
@@ -106,9 +108,71 @@ namespace Telerik.Windows.Controls
             dc.Pop();
         }
 
+        private ChartPanAndZoomBehavior PanAndZoom
+        {
+            get { return Behaviors.OfType<ChartPanAndZoomBehavior>().FirstOrDefault(); }
+        }
+
+        private static bool Allows(ChartPanZoomMode mode, ChartPanZoomMode direction)
+        {
+            return mode == ChartPanZoomMode.Both || mode == direction;
+        }
+
+        /// <summary>Zooms about the mouse, in the directions the ZoomMode allows, never below 1.</summary>
+        protected override void OnMouseWheel(MouseWheelEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            ChartPanAndZoomBehavior behavior = PanAndZoom;
+            if (behavior == null || behavior.ZoomMode == ChartPanZoomMode.None)
+                return;
+            double factor = e.Delta > 0 ? 1.25 : 0.8;
+            double zx = Allows(behavior.ZoomMode, ChartPanZoomMode.Horizontal) ? System.Math.Max(1, zoom.Width * factor) : zoom.Width;
+            double zy = Allows(behavior.ZoomMode, ChartPanZoomMode.Vertical) ? System.Math.Max(1, zoom.Height * factor) : zoom.Height;
+            Point m = e.GetPosition(this);
+            panOffset = new Point(
+                m.X - (m.X - panOffset.X) * zx / zoom.Width,
+                m.Y - ActualHeight + (ActualHeight - m.Y + panOffset.Y) * zy / zoom.Height);
+            Zoom = new Size(zx, zy);
+            e.Handled = true;
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            ChartPanAndZoomBehavior behavior = PanAndZoom;
+            if (behavior != null && behavior.PanMode != ChartPanZoomMode.None && CaptureMouse())
+            {
+                dragFrom = e.GetPosition(this);
+                e.Handled = true;
+            }
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (IsMouseCaptured)
+                ReleaseMouseCapture();
+        }
+
+        protected override void OnLostMouseCapture(MouseEventArgs e)
+        {
+            base.OnLostMouseCapture(e);
+            dragFrom = null;
+        }
+
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
+            if (dragFrom.HasValue)
+            {
+                // Pans by the mouse's move, in the directions the PanMode allows.
+                Point p = e.GetPosition(this);
+                ChartPanZoomMode mode = PanAndZoom.PanMode;
+                PanOffset = new Point(
+                    panOffset.X + (Allows(mode, ChartPanZoomMode.Horizontal) ? p.X - dragFrom.Value.X : 0),
+                    panOffset.Y + (Allows(mode, ChartPanZoomMode.Vertical) ? p.Y - dragFrom.Value.Y : 0));
+                dragFrom = p;
+            }
             ChartTrackBallBehavior[] trackBalls = Behaviors.OfType<ChartTrackBallBehavior>().ToArray();
             if (trackBalls.Length == 0 || ActualWidth <= 0)
                 return;

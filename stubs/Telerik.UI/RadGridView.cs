@@ -9,6 +9,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Media;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 
@@ -62,6 +64,17 @@ namespace Telerik.Windows.Controls
                 return;
             }
             base.OnItemsSourceChanged(oldValue, newValue);
+        }
+
+        /// <summary>
+        /// Commits a pending row edit when keyboard focus leaves the grid, as the real grid's
+        /// ActionOnLostFocus (CommitEdit) does, so that a typed value is saved by a button outside it.
+        /// </summary>
+        protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnLostKeyboardFocus(e);
+            if (!(e.NewFocus is Visual next && IsAncestorOf(next)))
+                CommitEdit(DataGridEditingUnit.Row, true);
         }
 
         public bool IsBusy

@@ -55,6 +55,7 @@ namespace SnapView.Tests
 
 			Assert.True(conn.Close());
 			Assert.Empty(wasup.Connections);
+			Assert.Throws<WASUPException>(() => IOConnection.QueryConnection(wasup, conn.ConnectionId, 0));
 		}
 
 		[Fact]
@@ -87,6 +88,7 @@ namespace SnapView.Tests
 			byte[] image = FirmwareImage(DataSnapLogger.ProductCode, 2, 3, 45, 3000);
 			var bin = new SimpleBIN(image);
 			var waff = new WAFF(image);
+			Assert.False(waff.IsWarning);
 
 			Assert.True(conn.LoadBinaryFirmware(bin, 1));
 			Assert.True(conn.CommitBinaryFirmware(bin.CRC, (byte)waff.ProductCode, waff.Build));
@@ -106,6 +108,11 @@ namespace SnapView.Tests
 				var hex = new IntelHEX(file, true, 256, 0xFF);
 				Assert.Equal(new byte[] { 0xFF, 1, 2, 3, 4, 0xFF }, hex.m_buffer.Skip(0x0F).Take(6));
 				Assert.Equal(0x10, hex.StartAddress);
+
+				File.WriteAllText(file, ":0400100001020304E2\n:020014000506DF\n:00000001FF\n");
+				Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6 }, Assert.Single(new IntelHEX(file, true, 256, 0xFF).MergeRecords(64)).Data);
+				File.WriteAllText(file, ":020000021000EC\n:0400100001020304E2\n:00000001FF\n");
+				Assert.Throws<Exception>(() => new IntelHEX(file, true, 256, 0xFF));
 			}
 			finally
 			{
@@ -206,6 +213,12 @@ namespace SnapView.Tests
 			Assert.True(waveform.Validate());
 			Assert.Equal(BinaryDataResponsePacket.DataType_UInt8, waveform.DataType);
 			Assert.Equal(waveform.PayloadLength, waveform.NumItems);
+
+			var response = new BinaryDataResponse();
+			response.Add(waveform);
+			response.Add(new BinaryDataResponsePacket());
+			response.Clear();
+			Assert.Equal(0, response.TotalValues);
 		}
 
 		[Fact]
@@ -214,6 +227,7 @@ namespace SnapView.Tests
 			var port = new DalvanixSerialPort("COM7,9600,E,7,1.5");
 			Assert.Equal(("COM7", 9600, Parity.Even, 7, StopBits.OnePointFive), (port.PortName, port.BaudRate, port.Parity, port.DataBits, port.StopBits));
 			Assert.Equal("COM7,9600,E,7,1.5", port.GetConnectString());
+			Assert.Equal("COM7,115200,E,8,1", new DalvanixSerialPort("COM7", true).GetConnectString());
 		}
 	}
 }

@@ -102,8 +102,6 @@ namespace Dalvanix.WASUP
 									switch (results[4])
 									{
 										case "0":
-											StopBits = StopBits.None;
-											break;
 										case "1":
 											StopBits = StopBits.One;
 											break;
@@ -114,10 +112,9 @@ namespace Dalvanix.WASUP
 											StopBits = StopBits.Two;
 											break;
 										default:
-											// An unrecognised stop-bit string maps to
-											// StopBits.None, which SerialPort rejects when the
-											// value is set.
-											StopBits = StopBits.None;
+											// SerialPort rejects StopBits.None, so "0" and an
+											// unrecognised stop-bit string map to one stop bit.
+											StopBits = StopBits.One;
 											break;
 									}
 								}
@@ -129,19 +126,16 @@ namespace Dalvanix.WASUP
 			ReadTimeout = 3000;		// 3000 msec = 3 second
 		}
 
-		/// <summary>
-		/// This constructor does not chain to this(), so DataReceived is never hooked and OnRxChar
-		/// subscribers get no bytes.
-		/// </summary>
 		public DalvanixSerialPort(string port,
 			bool IsSDI12)
+			: this()
 		{
 			// set the property to call the event when any char is in the buffer
 			ReceivedBytesThreshold = 1;
 			ReadTimeout = 10;
 			
 				PortName = port;
-				BaudRate = 11520;
+				BaudRate = 115200;
 				Parity = Parity.Even;
 				DataBits = 8;
 				StopBits = StopBits.One;
@@ -246,10 +240,10 @@ namespace Dalvanix.WASUP
 						{
 							try
 							{
-								// ReadByte throws on timeout; the catches below swallow that
-								// without decrementing, so the loop retries the same byte.
-								m_OnRxChar(ReadByte());
+								// Counted before the read, so a ReadByte that throws (port
+								// closed) still ends the loop.
 								tobytes--;
+								m_OnRxChar(ReadByte());
 							}
 							catch (System.ApplicationException ae)
 							{ }

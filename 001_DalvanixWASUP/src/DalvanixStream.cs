@@ -108,7 +108,7 @@ namespace Dalvanix.WASUP
         {
             get { return m_position; }
             set { 
-                Seek( SeekType.AddressOffset,SeekStart.FromCurrent,SeekDirection.Forward,SeekLogStart.Current,BitConverter.GetBytes(value));
+                Seek( SeekType.AddressOffset,SeekStart.FromBeginning,SeekDirection.Forward,SeekLogStart.Current,BitConverter.GetBytes(value));
             }
         }
         /// <summary>

@@ -60,13 +60,15 @@ namespace Dalvanix.WASUP
         public static Dictionary<string, string> ParseLabelDataPairs(string msg)
         {
             // Pairs are split on single spaces and each on '='; "a=1 b=2" gives {a:1, b:2}. A
-            // repeated label makes Add throw, and text after a second '=' is dropped.
+            // repeated label makes Add throw, text after a second '=' is dropped, and a token
+            // without '=' (an empty one included) is skipped.
             var labelDataPairs = msg.Split(' ');
             var result = new Dictionary<string, string>();
             foreach(var labelDataPair in labelDataPairs)
             {
                 var ldp = labelDataPair.Split('=');
-                result.Add(ldp[0], ldp[1]);
+                if (ldp.Length > 1)
+                    result.Add(ldp[0], ldp[1]);
             }
 
             return result;

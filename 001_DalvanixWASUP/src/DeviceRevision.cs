@@ -40,7 +40,7 @@ namespace Dalvanix.WASUP
                 return sitename; }
         }
         public string HWProductCode { get { return DeviceProductCode.ToString(HWProductCodeNumber); } }
-        public string FWProductCode { get { return HWProductCode; } }
+        public string FWProductCode { get { return DeviceProductCode.ToString(FWProductCodeNumber); } }
 
         public override string ToString()
         {

@@ -818,9 +818,7 @@ namespace Dalvanix.WASUP
 			message[1] = connectionId;
 
 			IOBuffer response = wasup.SendMessage(message, false);
-			// This reads the length from offset 0, not from the length field at offset 3 that the
-			// other methods use.
-			if (BitConverter.ToInt16(response.buffer, 0) < 6)
+			if (BitConverter.ToInt16(response.buffer, 3) < 6)
 			{
 				throw new WASUPException("Unable to query the connection.", response);
 			}

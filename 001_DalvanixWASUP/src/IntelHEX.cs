@@ -59,7 +59,7 @@ namespace Dalvanix.WASUP
                             Records.Add(irec);
                             break;
                         case 2://extended segment address
-                            if(irec.Address>0x1000 && BitConverter.ToUInt16(irec.Data,0) > 0)
+                            if(BitConverter.ToUInt16(irec.Data,0) > 0)
                                 throw new Exception("Address Exceeds codeSize: " + line);
                             break;
                     }
@@ -118,7 +118,7 @@ namespace Dalvanix.WASUP
                     if (mergeRecs.Count > 0)
                     {
                         UInt16 addr = mergeRecs[0].Address;
-                        byte[] recdata = new byte[mergeRecs.Count * rectype];
+                        byte[] recdata = new byte[count];
                         int startIdx = 0;
                         foreach (IntelHEXRecord irec in mergeRecs)
                         {
@@ -137,7 +137,7 @@ namespace Dalvanix.WASUP
                 if (mergeRecs.Count > 0)
                 {
                     UInt16 addr = mergeRecs[0].Address;
-                    byte[] recdata = new byte[mergeRecs.Count * rectype];
+                    byte[] recdata = new byte[count];
                     int startIdx = 0;
                     foreach (IntelHEXRecord irec in mergeRecs)
                     {

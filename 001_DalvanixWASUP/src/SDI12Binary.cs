@@ -343,8 +343,8 @@ namespace Dalvanix.WASUP
 			foreach (BinaryDataResponsePacket pckt in Packet)
 			{
 				// Clears each packet's Data as well, which also empties lists shared through the
-				// List<byte> constructor.
-				pckt.Data.Clear();
+				// List<byte> constructor. A packet made without data has none to clear.
+				pckt.Data?.Clear();
 			}
 			Packet.Clear();
 		}

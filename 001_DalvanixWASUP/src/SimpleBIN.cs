@@ -34,7 +34,7 @@ namespace Dalvanix.WASUP
 			: this()
 		{
 			// Read the .bin file into our buffer.
-			using (FileStream fs = new FileStream(file, FileMode.Open))
+			using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				using (BinaryReader rdr = new BinaryReader(fs))
 				{

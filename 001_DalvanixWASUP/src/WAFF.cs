@@ -321,9 +321,8 @@ namespace Dalvanix.WASUP
 		{
 			get
 			{
-				// Throws if Warning is still null, as it is after the parameterless and byte[]
-				// constructors.
-				if (Warning.Length > 0)
+				// Warning is still null after the parameterless and byte[] constructors.
+				if (!string.IsNullOrEmpty(Warning))
 				{
 					return true;
 				}
@@ -384,7 +383,7 @@ namespace Dalvanix.WASUP
 			Filename = file;
 
 			// Read the .bin file into our buffer.
-			using (FileStream fs = new FileStream(file, FileMode.Open))
+			using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				using (BinaryReader rdr = new BinaryReader(fs))
 				{
@@ -415,7 +414,7 @@ namespace Dalvanix.WASUP
 			Filename = file;
 
 			// Read the .bin file into our buffer.
-			using (FileStream fs = new FileStream(file, FileMode.Open))
+			using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				using (BinaryReader rdr = new BinaryReader(fs))
 				{
@@ -453,7 +452,7 @@ namespace Dalvanix.WASUP
 			Filename = file;
 
 			// Read the .bin file into our buffer.
-			using (FileStream fs = new FileStream(file, FileMode.Open))
+			using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				using (BinaryReader rdr = new BinaryReader(fs))
 				{

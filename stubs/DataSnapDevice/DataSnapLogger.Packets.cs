@@ -243,9 +243,14 @@ namespace DataSnapDevice
 					sp.Used = Math.Max(sp.Used, sp.Position);
 					return Reply(req, 0, sp.Handle, (ushort)n);
 				case WellKnownCommands.FSSeek:
-					// The offset counts from the start, or back from the end with SeekStart.FromEnd.
+					// The library seeks by address offset (type 2), to which it adds the start: 0 from
+					// the current position, 2 from the start, 4 back from the end; 0x08 seeks back.
 					long to = BitConverter.ToUInt32(req, 7);
-					if ((req[6] & 0x04) != 0)
+					if ((req[6] & 0x08) != 0)
+						to = -to;
+					if ((req[6] & 0x07) == 2)
+						to += sp.Position;
+					else if ((req[6] & 0x07) == 6)
 						to = sp.Used - to;
 					if (to < 0 || to > sp.Used)
 						return Fail(req, 0xFA);

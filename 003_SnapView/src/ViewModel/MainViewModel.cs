@@ -1059,7 +1059,8 @@ namespace SnapView.ViewModel
         /// <summary>
         /// Runs on the worker thread. Exceptions are turned into e.Result text, so
         /// RunWorkerCompleted sees them as a result, not as e.Error. Cancellation is checked here
-        /// only before the start; UpgradeFirmware checks again for each logger and each chunk.
+        /// before the start and again after UpgradeFirmware, which checks for each logger and each
+        /// chunk and stops early, so a stopped upgrade is reported as cancelled.
         /// </summary>
         void FirmwareUpgradeWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -1076,6 +1077,8 @@ namespace SnapView.ViewModel
             try
             {
                 UpgradeFirmware(oSnaps);
+                if (worker.CancellationPending)
+                    e.Cancel = true;
             }
             catch (Exception ex)
             {
@@ -1197,6 +1200,11 @@ namespace SnapView.ViewModel
                         percent = Convert.ToInt32(percentage);
                         FirmwareUpgradeWorker.ReportProgress(percent);
                     }
+
+                    // A cancel during the upload leaves only part of the image, so the upgrade
+                    // command is not sent and the logger keeps its current firmware.
+                    if (FirmwareUpgradeWorker.CancellationPending)
+                        break;
 
                     // The port is closed right after the upgrade command because the logger
                     // reboots. The finally block closes it again.

@@ -293,8 +293,8 @@ namespace SnapView.Views
             {
                 ViewModel.DataSnapPort ds = b.DataContext as ViewModel.DataSnapPort;
                 bool bConnect = true;
-                // With a port already open, this click never opens the new port. Both choices end
-                // with bConnect false, so connecting to the clicked logger takes another click.
+                // With a port already open, the user chooses: close it and go on to connect to the
+                // clicked logger, or cancel and leave the open port alone.
                 if (Port != null && Port.IsOpen)
                 {
                     int mr = cTaskDialog.ShowCommandBox(SnapView.Resources.App.Connect, SnapView.Resources.App.DataSnapAlreadyConnected, SnapView.Resources.App.ClickAction, new string[] { SnapView.Resources.App.CloseCurConnOpenNew, SnapView.Resources.App.Cancel }, false, 1);
@@ -308,7 +308,7 @@ namespace SnapView.Views
                     {
                         ds.IsConnected = false;
                     }
-                    bConnect = false;
+                    bConnect = (mr == 0);
                 }
                 if (bConnect)
                 {
@@ -352,10 +352,11 @@ namespace SnapView.Views
                         ClosePort();
                     }
                     // Entries are matched on Name and Port together. Only the matching one is
-                    // flagged connected; all the others are cleared.
+                    // flagged connected, and only if the connect succeeded; all the others are
+                    // cleared.
                     foreach (ViewModel.DataSnapPort d in Snaps)
                     {
-                        if (d.Name == ds.Name && d.Port == ds.Port)
+                        if (IsSnapConnected && d.Name == ds.Name && d.Port == ds.Port)
                         {
                             d.IsConnected = true;
                         }
@@ -411,13 +412,17 @@ namespace SnapView.Views
         }
 
         /// <summary>
-        /// Closes the port and re-enables sync, then drops the view model so the tabs bound to
-        /// IsSnapConnected become disabled.
+        /// Closes the port and re-enables sync, then disposes and drops the view model so the tabs
+        /// bound to IsSnapConnected become disabled.
         /// </summary>
         private void Disconnect()
         {
             log.Debug("Disconnect port");
             ClosePort();
+            if (VM != null)
+            {
+                VM.Dispose();
+            }
             VM = null;
             IsSnapConnected = false;
             foreach (ViewModel.DataSnapPort d in Snaps)
@@ -577,12 +582,14 @@ namespace SnapView.Views
                     Wasup = new Protocol(Port, true);
                     // This call does not wait for the add to finish, so there is no finally here.
                     // The port stays open and IsBusy stays set until the "AddComplete" message
-                    // reaches AddComplete.
+                    // reaches AddComplete. If the add cannot start, the catch releases them.
                     VM.AddDalvanixSensorsThread(Wasup, Globals.vm.GetDefaultReadingDescriptions());
 
                 }
                 catch (Exception ex)
                 {
+                    IsBusy = false;
+                    ClosePort();
                     log.ErrorFormat("btnAddAllDalvanix_Click err:{0}",ex.Message);
                     cTaskDialog.MessageBoxError(SnapView.Resources.App.Error, SnapView.Resources.App.AddDalvanixSensorsFailed, ex.Message);
                 }
@@ -604,13 +611,15 @@ namespace SnapView.Views
                     }
                     Port.Open();
                     Wasup = new Protocol(Port, true);
-                    // As with the bulk add, the port is closed and busy cleared only when
-                    // "AddComplete" arrives.
+                    // As with the bulk add, the port is closed and busy cleared when
+                    // "AddComplete" arrives, or in the catch if the add cannot start.
                     VM.AddSingleSensorThread(Wasup, Globals.vm.GetDefaultReadingDescriptions());
 
                 }
                 catch (Exception ex)
                 {
+                    IsBusy = false;
+                    ClosePort();
                     log.ErrorFormat("btnAddSingleSensor_Click err:{0}",ex.Message);
                     cTaskDialog.MessageBoxError(SnapView.Resources.App.Error, SnapView.Resources.App.AddSensorFailed, ex.Message);
                 }
@@ -757,12 +766,15 @@ namespace SnapView.Views
                 }
                 Port.Open();
                 Wasup = new Protocol(Port, true);
-                // The port stays open until the "ValidateComplete" message runs ValidateComplete.
+                // The port stays open until the "ValidateComplete" message runs ValidateComplete,
+                // or until the catch if the read cannot start.
                 VM.GetAllSensorDataThread(Wasup);
 
             }
             catch (Exception ex)
             {
+                IsBusy = false;
+                ClosePort();
                 log.ErrorFormat("btnValidate_Click err:{0}",ex.Message);
                 cTaskDialog.MessageBoxError(SnapView.Resources.App.SensorValidate, SnapView.Resources.App.SensorValidateFail, ex.Message);
             }

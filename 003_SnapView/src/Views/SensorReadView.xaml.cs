@@ -379,7 +379,8 @@ namespace SnapView.Views {
 
         /// <summary>
         /// Both workers share IsReading and the Cancel button, so neither can start while the other
-        /// is busy. With no loggers selected, IsReading is reset and a warning is shown.
+        /// is busy. With no loggers selected, IsReading is reset, sync is enabled again and a
+        /// warning is shown.
         /// </summary>
         private void GetSelectedStatusDataThread() {
             if ((!ReadWorker.IsBusy) && (!ReadStatusWorker.IsBusy)) {
@@ -394,6 +395,7 @@ namespace SnapView.Views {
                 }
                 else {
                     IsReading = false;
+                    Globals.vm.EnableSync();
                     cTaskDialog.MessageBoxError(SnapView.Resources.App.Warning, SnapView.Resources.App.NoDataSnapsSelected, "");
                 }
             }
@@ -401,7 +403,8 @@ namespace SnapView.Views {
 
         /// <summary>
         /// Sensors is cleared and refilled with only the selected sensors. Progress matching and
-        /// Copy Data therefore cover just this read.
+        /// Copy Data therefore cover just this read. With no sensors selected, no worker runs, so
+        /// sync is enabled again here.
         /// </summary>
         private void GetSelectedSensorDataThread() {
             if ((!ReadWorker.IsBusy) && (!ReadStatusWorker.IsBusy)) {
@@ -423,6 +426,7 @@ namespace SnapView.Views {
                 }
                 else {
                     IsReading = false;
+                    Globals.vm.EnableSync();
                     cTaskDialog.MessageBoxError(SnapView.Resources.App.Warning, SnapView.Resources.App.NoSensorsSelected, "");
                 }
             }

@@ -221,77 +221,84 @@ namespace SnapView.Views
             theComPort.Open();
 
             Protocol myCommProtocol = new Protocol(theComPort, true);
-            if (inputargs.IsWaveAmp)
+            try
             {
-                // With Start 0, Stop 2000 and Step 4 this makes 500 requests at 0, 4, ..., 1996.
-                // Stop itself is never sampled. Cancellation is checked before each request.
-                for (int timeps = inputargs.StartTime; timeps < inputargs.StopTime &&
-                        !bw.CancellationPending && returnArgs.IsSuccess; timeps += inputargs.StepTime)
+                if (inputargs.IsWaveAmp)
                 {
-                    // A negative amplitude means the reading failed. The port is closed and the
-                    // error returned at once, so points already plotted stay.
-                    int ampl = myCommProtocol.SDI12WaveAmp(inputargs.sensorAddr, timeps);
-                    if (ampl < 0)
+                    // With Start 0, Stop 2000 and Step 4 this makes 500 requests at 0, 4, ..., 1996.
+                    // Stop itself is never sampled. Cancellation is checked before each request.
+                    for (int timeps = inputargs.StartTime; timeps < inputargs.StopTime &&
+                            !bw.CancellationPending && returnArgs.IsSuccess; timeps += inputargs.StepTime)
                     {
-                        theComPort.Close();
-                        returnArgs.ErrMsg = "Error collecting sampled waveform data.";
-                        e.Result = returnArgs;
-                        return;
+                        // A negative amplitude means the reading failed. The port is closed and the
+                        // error returned at once, so points already plotted stay.
+                        int ampl = myCommProtocol.SDI12WaveAmp(inputargs.sensorAddr, timeps);
+                        if (ampl < 0)
+                        {
+                            theComPort.Close();
+                            returnArgs.ErrMsg = "Error collecting sampled waveform data.";
+                            e.Result = returnArgs;
+                            return;
 
+                        }
+
+                        // actionID 1 on the first point puts the series on the chart, and 0 afterwards
+                        // only appends.
+                        if (firstTime)
+                        {
+                            WaveChartAction(timeps, ampl, 1);
+                            firstTime = false;
+                        }
+                        else
+                            WaveChartAction(timeps, ampl, 0);
                     }
 
-                    // actionID 1 on the first point puts the series on the chart, and 0 afterwards
-                    // only appends.
-                    if (firstTime)
-                    {
-                        WaveChartAction(timeps, ampl, 1);
-                        firstTime = false;
-                    }
-                    else
-                        WaveChartAction(timeps, ampl, 0);
                 }
-
-            }
-            else
-            {
-                //startmeasurement cmd
-                SDI12MeasureCmdResponse startmeasresponse = myCommProtocol.SDI12StartMeasurement(
-                    inputargs.sensorAddr + "XBW!", true, null);
-
-                // Two data sets are read below (0 and 1), so the response must announce more than
-                // one value.
-                if (startmeasresponse != null && startmeasresponse.Successful &&
-                    startmeasresponse.NumValues > 1 && !bw.CancellationPending)
+                else
                 {
-                    // Data set 0 is decoded into the sensor's reading. It needs ActiveWaveform to
-                    // have been set before the worker started.
-                    byte[] xbValues = myCommProtocol.SDI12GetDataBinary(inputargs.sensorAddr, 0, startmeasresponse.BaudRate);
-                    if (xbValues != null && !bw.CancellationPending)
-                    {
-                        xbValues = myCommProtocol.SDI12RemoveBinaryOverhead(xbValues);
-                        ActiveWaveform.Sensor.reading = new BinaryXBReading();
-                        ActiveWaveform.Sensor.reading.DecodeXBReading(xbValues);
-                    }
+                    //startmeasurement cmd
+                    SDI12MeasureCmdResponse startmeasresponse = myCommProtocol.SDI12StartMeasurement(
+                        inputargs.sensorAddr + "XBW!", true, null);
 
-                    // Data set 1 is the trace itself and is plotted as one image.
-                    byte[] values = myCommProtocol.SDI12GetDataBinary(inputargs.sensorAddr, 1, startmeasresponse.BaudRate);
-                    if (values != null && !bw.CancellationPending)
+                    // Two data sets are read below (0 and 1), so the response must announce more than
+                    // one value.
+                    if (startmeasresponse != null && startmeasresponse.Successful &&
+                        startmeasresponse.NumValues > 1 && !bw.CancellationPending)
                     {
-                        values = myCommProtocol.SDI12RemoveBinaryOverhead(values);
-                        WaveChartAddImage(values);
+                        // Data set 0 is decoded into the sensor's reading. It needs ActiveWaveform to
+                        // have been set before the worker started.
+                        byte[] xbValues = myCommProtocol.SDI12GetDataBinary(inputargs.sensorAddr, 0, startmeasresponse.BaudRate);
+                        if (xbValues != null && !bw.CancellationPending)
+                        {
+                            xbValues = myCommProtocol.SDI12RemoveBinaryOverhead(xbValues);
+                            ActiveWaveform.Sensor.reading = new BinaryXBReading();
+                            ActiveWaveform.Sensor.reading.DecodeXBReading(xbValues);
+                        }
+
+                        // Data set 1 is the trace itself and is plotted as one image.
+                        byte[] values = myCommProtocol.SDI12GetDataBinary(inputargs.sensorAddr, 1, startmeasresponse.BaudRate);
+                        if (values != null && !bw.CancellationPending)
+                        {
+                            values = myCommProtocol.SDI12RemoveBinaryOverhead(values);
+                            WaveChartAddImage(values);
+                        }
+                        else if (!bw.CancellationPending)
+                        {
+                            returnArgs.ErrMsg = "Error collecting high resolution waveform data.";
+                        }
                     }
                     else if (!bw.CancellationPending)
                     {
-                        returnArgs.ErrMsg = "Error collecting high resolution waveform data.";
+                        returnArgs.ErrMsg = "Error starting waveform measurement.";
                     }
                 }
-                else if (!bw.CancellationPending)
-                {
-                    returnArgs.ErrMsg = "Error starting waveform measurement.";
-                }
             }
-
-            theComPort.Close();
+            finally
+            {
+                // Closed on every way out, so a failed collection does not leave the port
+                // open for the next one.
+                theComPort.Close();
+            }
             
             // Setting e.Cancel makes the completion handler see Cancelled, which keeps it from
             // reading Result.

@@ -333,8 +333,10 @@ namespace SnapView
                     {
                         Process.Start("snapterminal.exe");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        log.ErrorFormat("MenuClick terminal err:{0}", ex.Message);
+                        cTaskDialog.MessageBoxError(SnapView.Resources.App.Error, ex.Message, "");
                     }
 
                     break;

@@ -47,7 +47,7 @@ namespace SnapView.Views
                 if (actionRetVal == 0)                {
 
                     // Deletes are only marked here and committed once below. If any step throws,
-                    // the error is just logged.
+                    // the error is logged and shown, and the pending changes are cleared.
                     foreach (var ex in grdReadings.SelectedItems)
                     {
                         ReadingDB reading = (ReadingDB)ex;
@@ -63,6 +63,10 @@ namespace SnapView.Views
             catch (Exception ex)
             {
                 log.ErrorFormat("ReadingDecrView.btnDelete_Click err:{0}", ex.Message);
+                // Drops the marked deletes, with any other unsaved change in the shared context,
+                // so a later save elsewhere cannot commit them.
+                Globals.vm.ContextSnapView.ClearChanges();
+                cTaskDialog.MessageBoxError(SnapView.Resources.App.Delete, SnapView.Resources.App.Failure, ex.Message);
             }
         }
     }

@@ -1202,7 +1202,7 @@ namespace SnapView.ViewModel
                     }
 
                     // A cancel during the upload leaves only part of the image, so the upgrade
-                    // command is not sent and the logger keeps its current firmware.
+                    // command is not sent.
                     if (FirmwareUpgradeWorker.CancellationPending)
                         break;
 

@@ -130,12 +130,13 @@ namespace SnapView.Helpers
                         false,
                         ctdIcon.Warning
                         );
-                    // 0 is the first button, "create new folder".
+                    // 0 is the first button, "create new folder"; any other result cancels the
+                    // export.
                     if (res == 0)
                     {
                         // this will create the full path, if any part of the path is missing.
                         Directory.CreateDirectory(DirectoryName);
-                        // The folder is checked again after creation, and only a failure there
+                        // The folder is checked again after creation, and a failure there
                         // aborts the save.
                         if (!Directory.Exists(DirectoryName))
                         {
@@ -145,6 +146,10 @@ namespace SnapView.Helpers
                                 "");
                             return false;
                         }
+                    }
+                    else
+                    {
+                        return false;
                     }
                 }
                 this.SaveFilename = dlg.FileName;
@@ -299,8 +304,10 @@ namespace SnapView.Helpers
                     }
 
                 }
+                return true;
             }
-            return true;
+            // A cancelled dialog writes nothing.
+            return false;
         }
 
 
@@ -343,14 +350,14 @@ namespace SnapView.Helpers
             WaveformSensor wvfm = new WaveformSensor(new SensorCfg { Model = split[idxH1_Model], SerialNumber = split[idxH1_Serial] });
             wvfm.Tag = split[idxH1_Tag];
             wvfm.reading = new BinaryXBReading();
-            if (split[idxH1_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH1_Lat]);
-            if (split[idxH1_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH1_Log]);
+            if (split[idxH1_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH1_Lat], CultureInfo.InvariantCulture);
+            if (split[idxH1_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH1_Log], CultureInfo.InvariantCulture);
             wvfm.reading.data = new List<double>();
-            if (split[idxH1_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_VWC]));
-            if (split[idxH1_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_Temp]));
-            if (split[idxH1_Perm].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_Perm]));
-            if (split[idxH1_EC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_EC]));
-            if (split[idxH1_PWEC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_PWEC]));
+            if (split[idxH1_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_VWC], CultureInfo.InvariantCulture));
+            if (split[idxH1_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_Temp], CultureInfo.InvariantCulture));
+            if (split[idxH1_Perm].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_Perm], CultureInfo.InvariantCulture));
+            if (split[idxH1_EC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_EC], CultureInfo.InvariantCulture));
+            if (split[idxH1_PWEC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_PWEC], CultureInfo.InvariantCulture));
 
             WaveformSeries data = new WaveformSeries(wvfm, NewColor);
 
@@ -365,7 +372,7 @@ namespace SnapView.Helpers
                 // Layout 1 stores only amplitudes, so X is rebuilt at a fixed step of 5 per
                 // column: column 12 gives 0, column 13 gives 5, column 20 gives 40.
                 pt.XValue = ((i - CSV_Converter.idxH1_DataStart) * 5);
-                pt.YValue = Convert.ToDouble(split[i]);
+                pt.YValue = Convert.ToDouble(split[i], CultureInfo.InvariantCulture);
                 data.series.DataPoints.Add(pt);
             }
 
@@ -390,14 +397,14 @@ namespace SnapView.Helpers
             WaveformSensor wvfm = new WaveformSensor(new SensorCfg { Model = split[idxH2_Model], SerialNumber = split[idxH2_Serial] });
             wvfm.Tag = split[idxH2_Tag];
             wvfm.reading = new BinaryXBReading();
-            if (split[idxH2_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH2_Lat]);
-            if (split[idxH2_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH2_Log]);
+            if (split[idxH2_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH2_Lat], CultureInfo.InvariantCulture);
+            if (split[idxH2_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH2_Log], CultureInfo.InvariantCulture);
             wvfm.reading.data = new List<double>();
-            if (split[idxH2_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_VWC]));
-            if (split[idxH2_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_Temp]));
-            if (split[idxH2_Perm].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_Perm]));
-            if (split[idxH2_EC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_EC]));
-            if (split[idxH2_PWEC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_PWEC]));
+            if (split[idxH2_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_VWC], CultureInfo.InvariantCulture));
+            if (split[idxH2_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_Temp], CultureInfo.InvariantCulture));
+            if (split[idxH2_Perm].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_Perm], CultureInfo.InvariantCulture));
+            if (split[idxH2_EC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_EC], CultureInfo.InvariantCulture));
+            if (split[idxH2_PWEC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_PWEC], CultureInfo.InvariantCulture));
 
             WaveformSeries data = new WaveformSeries(wvfm, NewColor);
 
@@ -408,8 +415,8 @@ namespace SnapView.Helpers
             for (int i = idxH2_DataStart; i < split.Length; i++)
             {
                 var pt = new Telerik.Charting.ScatterDataPoint();
-                pt.XValue = Convert.ToDouble(split[i]);
-                pt.YValue = Convert.ToDouble(subsplit[i]);
+                pt.XValue = Convert.ToDouble(split[i], CultureInfo.InvariantCulture);
+                pt.YValue = Convert.ToDouble(subsplit[i], CultureInfo.InvariantCulture);
                 data.series.DataPoints.Add(pt);
             }
 

@@ -286,23 +286,33 @@ namespace SnapView.Helpers
             if (SaveDialog(""))
             {
                 var file1 = new System.IO.FileInfo(SaveFilename);
-                // CreateText overwrites an existing file. The layout is a product line, the R2
-                // title, the header, then an X/Y row pair for each waveform.
-                using (StreamWriter sw1 = file1.CreateText())
+                try
                 {
-                    sw1.WriteLine("Dalvanix SnapView Data Export");
-                    sw1.WriteLine(wvfmTitle2);
-                    sw1.WriteLine(string.Join(",", Hdr2));
-
-                    foreach (WaveformSeries d in WaveformList)
+                    // CreateText overwrites an existing file. The layout is a product line, the R2
+                    // title, the header, then an X/Y row pair for each waveform.
+                    using (StreamWriter sw1 = file1.CreateText())
                     {
-                        if (BuildStrings(d))
-                        {
-                            sw1.WriteLine(workstring);
-                            sw1.WriteLine(worksubstring);
-                        }
-                    }
+                        sw1.WriteLine("Dalvanix SnapView Data Export");
+                        sw1.WriteLine(wvfmTitle2);
+                        sw1.WriteLine(string.Join(",", Hdr2));
 
+                        foreach (WaveformSeries d in WaveformList)
+                        {
+                            if (BuildStrings(d))
+                            {
+                                sw1.WriteLine(workstring);
+                                sw1.WriteLine(worksubstring);
+                            }
+                        }
+
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // A file that cannot be written, for example one held open by another program,
+                    // is reported instead of ending the program.
+                    cTaskDialog.MessageBoxError(App.Export, App.ExportFailure, ex.Message);
+                    return false;
                 }
                 return true;
             }

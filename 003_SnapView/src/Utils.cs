@@ -105,7 +105,9 @@ namespace SnapView
                     }
                     catch (Exception ex)
                     {
+                        // A database that cannot be opened is left out; the others are still read.
                         log.ErrorFormat("UpdateSnapFolder db open error: {0}", ex.Message);
+                        continue;
                     }
 
                     SqlCeCommand cmd = new SqlCeCommand("SELECT name from syscfg", db);
@@ -152,7 +154,9 @@ namespace SnapView
                 }
                 catch (Exception ex)
                 {
+                    // The datafolder table keeps its previous rows.
                     log.ErrorFormat("UpdateSnapFolder snapview db open error: {0}", ex.Message);
+                    return;
                 }
 
                 SqlCeTransaction trans;
@@ -465,8 +469,7 @@ namespace SnapView
         public static SqlCeConnection ConnectToDatabase(uint sysid)
         {
             // A numeric id maps to its own file; 7 opens data\7.sdf.
-            string filename = Utils.GetDBFileName(sysid.ToString());
-            return (ConnectToDatabase(filename));
+            return (ConnectToDatabase(sysid.ToString()));
         }
 
         public static SqlCeConnection ConnectToDatabase(string sysid)

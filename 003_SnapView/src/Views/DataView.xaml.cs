@@ -128,7 +128,7 @@ namespace SnapView.Views
                         item1.Header = "1: " + sensor.Reading1 ;
                         // Reading nodes carry the reading index 1 to 5 as the last argument. Only
                         // non-empty readings get a node.
-                        item1.Tag = new SensorSnap(snap.SnapId, snap.SnapName, snap.SensorId, snap.SensorName, sensor.Reading1, 1);
+                        item1.Tag = new SensorSnap(snap.SnapId, snap.SnapName, sensor.SensorId, sensor.SensorName, sensor.Reading1, 1);
                         item1.ItemContainerStyle = SensorStyle;
                         sensorItem.Items.Add(item1);
                     }
@@ -137,7 +137,7 @@ namespace SnapView.Views
                     {
                         RadTreeViewItem item2 = new RadTreeViewItem();
                         item2.Header = "2: " + sensor.Reading2 ;
-                        item2.Tag = new SensorSnap(snap.SnapId, snap.SnapName, snap.SensorId, snap.SensorName, sensor.Reading2, 2);
+                        item2.Tag = new SensorSnap(snap.SnapId, snap.SnapName, sensor.SensorId, sensor.SensorName, sensor.Reading2, 2);
                         item2.ItemContainerStyle = SensorStyle;
                         sensorItem.Items.Add(item2);
                     }
@@ -146,7 +146,7 @@ namespace SnapView.Views
                     {
                         RadTreeViewItem item3 = new RadTreeViewItem();
                         item3.Header = "3: " + sensor.Reading3 ;
-                        item3.Tag = new SensorSnap(snap.SnapId, snap.SnapName, snap.SensorId, snap.SensorName, sensor.Reading3, 3);
+                        item3.Tag = new SensorSnap(snap.SnapId, snap.SnapName, sensor.SensorId, sensor.SensorName, sensor.Reading3, 3);
                         item3.ItemContainerStyle = SensorStyle;
                         sensorItem.Items.Add(item3);
                     }
@@ -155,7 +155,7 @@ namespace SnapView.Views
                     {
                         RadTreeViewItem item4 = new RadTreeViewItem();
                         item4.Header = "4: " + sensor.Reading4 ;
-                        item4.Tag = new SensorSnap(snap.SnapId, snap.SnapName, snap.SensorId, snap.SensorName, sensor.Reading4, 4);
+                        item4.Tag = new SensorSnap(snap.SnapId, snap.SnapName, sensor.SensorId, sensor.SensorName, sensor.Reading4, 4);
                         item4.ItemContainerStyle = SensorStyle;
                         sensorItem.Items.Add(item4);
                     }
@@ -164,7 +164,7 @@ namespace SnapView.Views
                     {
                         RadTreeViewItem item5 = new RadTreeViewItem();
                         item5.Header = "5: " + sensor.Reading5 ;
-                        item5.Tag = new SensorSnap(snap.SnapId, snap.SnapName, snap.SensorId, snap.SensorName, sensor.Reading5, 5);
+                        item5.Tag = new SensorSnap(snap.SnapId, snap.SnapName, sensor.SensorId, sensor.SensorName, sensor.Reading5, 5);
                         item5.ItemContainerStyle = SensorStyle;
                         sensorItem.Items.Add(item5);
                     }
@@ -342,9 +342,9 @@ namespace SnapView.Views
                }
                else
                {
-                       // Sensor rows are matched on SensorId alone. Rows with that SensorId are
-                       // removed from every snap, not only from ss.SnapId.
-                       var logs = SensorLogs.Where(o => o.SensorId.Equals(ss.SensorId)).ToList();
+                       // Sensor rows are matched on snap and SensorId, so the same sensor id
+                       // under another checked snap keeps its rows.
+                       var logs = SensorLogs.Where(o => o.DataSnapId.Equals(ss.SnapId) && o.SensorId.Equals(ss.SensorId)).ToList();
                        foreach (var log in logs)
                            SensorLogs.Remove(log);
                }
@@ -533,6 +533,7 @@ namespace SnapView.Views
             catch(Exception err)
             {
                 log.ErrorFormat("DataView.btnSave_Click err:{0}", err.Message);
+                cTaskDialog.MessageBoxError(App.Save, App.ExportFailure, err.Message);
             }
 
             // This runs after the catch as well, so the cursor is restored after a failure too.
@@ -543,7 +544,7 @@ namespace SnapView.Views
         {
             try
             {
-                this.grdLog.ClipboardCopyMode = GridViewClipboardCopyMode.Header | GridViewClipboardCopyMode.Footer;
+                this.grdLog.ClipboardCopyMode = GridViewClipboardCopyMode.Cells | GridViewClipboardCopyMode.Header | GridViewClipboardCopyMode.Footer;
 
                 // Copy runs against grdLog only; the status and error tables are not copied.
                 ApplicationCommands.Copy.Execute(null, grdLog);

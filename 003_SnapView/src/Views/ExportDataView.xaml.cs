@@ -166,8 +166,9 @@ namespace SnapView.Views
                                 {
                                     // Field order must match the header written above.
                                     string line = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}",
-                                    s.LogDateTime, snap.SnapId, snap.SnapName,
-                                    snap.SensorId, snap.SensorName, s.Data1, s.Data2, s.Data3, s.Data4, s.Data5);
+                                    CsvField(s.LogDateTime), CsvField(snap.SnapId), CsvField(snap.SnapName),
+                                    CsvField(snap.SensorId), CsvField(snap.SensorName), CsvField(s.Data1), CsvField(s.Data2),
+                                    CsvField(s.Data3), CsvField(s.Data4), CsvField(s.Data5));
                                     filestream.WriteLine(line);
                                 }
                             }
@@ -191,6 +192,18 @@ namespace SnapView.Views
             }
             // The catch does not rethrow, so the wait cursor is always reset here.
             this.Cursor = Cursors.Arrow;
+        }
+
+        /// <summary>
+        /// A field holding a comma, a quote or a line break is quoted, with its quotes doubled, so
+        /// that a name or a decimal comma does not add columns to the row.
+        /// </summary>
+        private static string CsvField(object value)
+        {
+            string field = Convert.ToString(value);
+            if (field.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return field;
+            return "\"" + field.Replace("\"", "\"\"") + "\"";
         }
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)

@@ -246,8 +246,10 @@ namespace SnapView.Views
                     cw.Reading = new ushort[5];
                     // Moisture, temperature and permittivity keep two decimals by being stored
                     // times 100, so 23.45 is stored as 2345. Decompress divides by 100 again.
+                    // Temperature is signed, as in the sensor's raw reading, so -1.50 is stored as
+                    // the 16-bit two's complement of -150.
                     for (i = 0; i < 3; i++)
-                        cw.Reading[i] = Convert.ToUInt16((Sensor.reading.data[(int)i] * 100));
+                        cw.Reading[i] = (i == 1) ? (ushort)Convert.ToInt16(Sensor.reading.data[(int)i] * 100) : Convert.ToUInt16((Sensor.reading.data[(int)i] * 100));
                     for (i = 3; i < 5; i++)
                         cw.Reading[i] = Convert.ToUInt16(Sensor.reading.data[(int)i]);
                 }
@@ -308,11 +310,11 @@ namespace SnapView.Views
             if (cw.Reading != null)
             {
                 // cw.Reading must hold at least five entries. The first three are divided by 100
-                // to undo the scaling in Compress.
+                // to undo the scaling in Compress; temperature is read back as signed.
                 Sensor.reading.data = new List<double>();
                 uint i;
                 for (i = 0; i < 3; i++)
-                    Sensor.reading.data.Add(Convert.ToDouble(cw.Reading[i]) / 100);
+                    Sensor.reading.data.Add(Convert.ToDouble((i == 1) ? (short)cw.Reading[i] : (int)cw.Reading[i]) / 100);
                 for (i = 3; i < 5; i++)
                     Sensor.reading.data.Add(Convert.ToDouble(cw.Reading[i]));
             }

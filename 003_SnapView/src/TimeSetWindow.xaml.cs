@@ -103,15 +103,33 @@ namespace SnapView
 
         private void TimeSet_Loaded(object sender, RoutedEventArgs e)
         {
-            SystemCfg sysCfg = SystemCfg.GetDataFromController(null, _wasup);
+            try
+            {
+                SystemCfg sysCfg = SystemCfg.GetDataFromController(null, _wasup);
 
-            // The timer starts only after this first read, so ticks count from the controller's
-            // time.
-            SysTime = sysCfg.SysCfgDateTime.Value;
+                // The timer starts only after this first read, so ticks count from the
+                // controller's time. Value throws if no date came back; the catch logs it, and
+                // Sync Time can still set the clock.
+                SysTime = sysCfg.SysCfgDateTime.Value;
+            }
+            catch (Exception ex)
+            {
+                log.ErrorFormat("TimeSetWindow.TimeSet_Loaded err:{0}", ex.Message);
+            }
 
             SystemTimeTimer = new Timer(OnTimerCallback, null, Timeout.Infinite, Timeout.Infinite);
-            // Due time 0 runs the first tick at once, then one every 1000 ms.
-            SystemTimeTimer.Change(0, 1000);
+            // The first tick comes one second after the read, then one every 1000 ms.
+            SystemTimeTimer.Change(1000, 1000);
+        }
+
+        /// <summary>
+        /// The timer is released with the window, so it stops ticking once the window is closed.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            if (SystemTimeTimer != null)
+                SystemTimeTimer.Dispose();
+            base.OnClosed(e);
         }
     }
 }

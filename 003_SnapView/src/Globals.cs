@@ -106,10 +106,14 @@ namespace SnapView
             {
                 // Fill the bytes[] array with the stream data
                 byte[] bytesInStream = new byte[stream.Length];
-                stream.Read(bytesInStream, 0, (int)bytesInStream.Length);
+                // A read may return fewer bytes than asked, so reading goes on until the buffer is
+                // full or the stream ends.
+                int offset = 0, count;
+                while (offset < bytesInStream.Length && (count = stream.Read(bytesInStream, offset, bytesInStream.Length - offset)) > 0)
+                    offset += count;
   
                 // Use FileStream object to write to the specified file
-                fileStream.Write(bytesInStream, 0, bytesInStream.Length);
+                fileStream.Write(bytesInStream, 0, offset);
             }
         }
         

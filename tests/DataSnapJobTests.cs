@@ -93,6 +93,7 @@ namespace SnapView.Tests
 			Assert.Equal("9001", vm.SystemId);
 			Assert.True(vm.Version.IsDataSnap);
 			Assert.Equal(2UL, vm.Status.LastLogId);
+			Assert.Equal("12 mA", vm.Status.SDI12OutputStatus);
 
 			var saved = new DataSnapViewModel(vm.SystemId);
 			Assert.Equal(("Field 7", 15u), (saved.SysCfg.Name, saved.SysCfg.Interval));

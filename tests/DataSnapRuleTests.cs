@@ -1,3 +1,4 @@
+using System.Globalization;
 using Dalvanix.WASUP;
 using DataSnap.ViewModel;
 using DataSnap.ViewModel.Objects;
@@ -107,6 +108,30 @@ namespace SnapView.Tests
 
 			Assert.NotEqual("5", added.Address);
 			Assert.Equal(new[] { "5", added.Address }, vm.Sensors.Select(s => s.Address));
+		}
+
+		[Fact]
+		public void UnderADayFirstCultureWithDots_TheLoggersDatesAreReadAndWrittenInItsOwnForms()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				var logger = new DataSnapLogger { SerialId = 0x9107 };
+				var probe = Configured(logger, "1", 9001, "Probe");
+				logger.Run(TimeSpan.FromHours(1));
+				var vm = Open(logger, out var wasup);
+				SyncLogs(vm, wasup, 100);
+
+				Assert.Equal(logger.Clock, vm.Status.dtStatus);
+				Assert.Equal(logger.Clock, Assert.Single(vm.GetSensorLogs("S", vm.SystemId, probe.Id, "Probe")).LogDateTime);
+				SystemCfg.SetSystemTime(wasup);
+				Assert.Equal(DateTime.Now, logger.Clock, TimeSpan.FromSeconds(5));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Theory]

@@ -20,7 +20,8 @@ namespace Dalvanix.WASUP
 	/// echoes the request line and CR LF; Protocol drops that echo from every reply except
 	/// GetSystemConfig's, whose caller looks for it. Every reply is trimmed. The command words:
 	///   VER                            MFG= MODEL= VERSION= ID=(hex)
-	///   STATUS                         DATE= TIME= SUPPLY_VOLTAGE= ... FIRSTLOGID= LASTLOGID= MEM_USED=
+	///   STATUS                         DATE=MM/dd/yy TIME=HH:mm SUPPLY_VOLTAGE= ... OUTPUT_CURRENT=(mA)
+	///                                  ... FIRSTLOGID= LASTLOGID= MEM_USED=
 	///   CONFIG [LABEL=value ...]       sets the labels given (NAME=|x| INTERVAL= STARTUP= IDLE_POWER=
 	///                                  ECHO= RETRY= STATUS_LOG= DATE=dd/MM/yyyy TIME=HH:mm:ss), then
 	///                                  answers DATE= TIME= NAME=|x| ... LASTLOGID=(hex)

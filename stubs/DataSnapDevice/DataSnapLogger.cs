@@ -219,8 +219,8 @@ namespace DataSnapDevice
 				case "VER":
 					return T(String.Format("MFG=Dalvanix MODEL=DataSnap VERSION={0}.{1}.{2} ID={3:X}", FwMajor, FwMinor, FwBuild, SerialId));
 				case "STATUS":
-					return T(String.Format(Inv, "DATE={0:dd/MM/yyyy} TIME={0:HH:mm:ss} SUPPLY_VOLTAGE={1} BATTERY_VOLTAGE={2} OUTPUT_CURRENT={3} BOX_TEMP={4:0.0}:C{5:0.0}:F SDI12_POWER=ON SHORT_CIRCUIT=NO FIRSTLOGID={6} LASTLOGID={7} MEM_USED={8}",
-						Clock, SupplyVoltage, BatteryVoltage, 0.012 * Sensors.Count(x => x.Present), BoxTemperature, BoxTemperature * 9 / 5 + 32, Logs.Keys.FirstOrDefault(), LastLogId, Logs.Count));
+					return T(String.Format(Inv, "DATE={0:MM/dd/yy} TIME={0:HH:mm} SUPPLY_VOLTAGE={1} BATTERY_VOLTAGE={2} OUTPUT_CURRENT={3:0.0} BOX_TEMP={4:0.0}:C{5:0.0}:F SDI12_POWER=ON SHORT_CIRCUIT=NO FIRSTLOGID={6} LASTLOGID={7} MEM_USED={8}",
+						Clock, SupplyVoltage, BatteryVoltage, 12 * Sensors.Count(x => x.Present), BoxTemperature, BoxTemperature * 9 / 5 + 32, Logs.Keys.FirstOrDefault(), LastLogId, Logs.Count));
 				case "CONFIG":
 					return T(Config(labels));
 				case "SENSORS":

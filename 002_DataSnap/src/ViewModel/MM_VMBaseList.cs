@@ -117,10 +117,11 @@ namespace DataSnap.ViewModel
             get 
             {
                 string dt = this.Date + " " + this.Time;
-                // Parses with the current culture and throws FormatException if Date or Time is
-                // null or does not form a valid date. For example "01/15/13 14:46" gives 15
-                // January 2013 14:46 only under a month-first culture.
-                return DateTime.Parse(dt);
+                // The logger's date is month-first whatever the PC's regional settings are, so it
+                // is parsed with the invariant culture: "01/15/13 14:46" gives 15 January 2013
+                // 14:46. Throws FormatException if Date or Time is null or does not form a valid
+                // date.
+                return DateTime.Parse(dt, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 
@@ -171,8 +172,8 @@ namespace DataSnap.ViewModel
 
         /// <summary>
         /// The checks run in priority order: power off, then short, then an unknown current (-1
-        /// stands for no reading, shown as plain "ON"), then the current. OutputCurrent is treated
-        /// as amps. 0.024 shows "24 mA", and the sample reply's 24.0 would show "24000 mA".
+        /// stands for no reading, shown as plain "ON"), then the current. OutputCurrent is in
+        /// milliamps, so the sample reply's 24.0 shows "24 mA".
         /// </summary>
         public string SDI12OutputStatus
         {
@@ -187,7 +188,7 @@ namespace DataSnap.ViewModel
                 if (_OutputCurrent < 0)
                     return "ON";
 
-                float mA = _OutputCurrent * 1000;
+                float mA = _OutputCurrent;
                 string ss = mA.ToString("F0") + " mA";
                 return ss;
             }

@@ -192,8 +192,8 @@ namespace DataSnap.ViewModel
         /// </summary>
         public RawSensorLog(DateTime time, int logtype, uint sensorid, uint logid, float? data1, float? data2, float? data3, float? data4, float? data5 )
         {
-            this.Time = time.ToString("HH:mm:ss");
-            this.Date = time.ToString("dd/MM/yyyy");
+            this.Time = time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            this.Date = time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             this.LogType = logtype;
             this.SensorId = sensorid;
             this.LogId = logid;

@@ -755,8 +755,8 @@ namespace DataSnap.ViewModel
         {
             // The format strings written here are the same ones LogDateTime parses, so the values
             // round-trip.
-            Time = time.ToString("HH:mm:ss");
-            Date = time.ToString("dd/MM/yyyy");
+            Time = time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            Date = time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
             LogType = logtype;
             SensorId = sensorid;
@@ -784,8 +784,8 @@ namespace DataSnap.ViewModel
 
             DataSnapName = snapname;
             DataSnapId = snapid;
-            Time = time.ToString("HH:mm:ss");
-            Date = time.ToString("dd/MM/yyyy");
+            Time = time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            Date = time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             LogType = logtype;
             SensorId = sensorid;
             SensorName = sensorname;

@@ -864,12 +864,12 @@ namespace DataSnap.ViewModel
 
             if( string.IsNullOrEmpty( date ) )
             {
-                date = now.ToString("dd/MM/yyyy");
+                date = now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
 
             if (string.IsNullOrEmpty(time))
             {
-                time = now.ToString("HH:mm:ss");
+                time = now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             }
 
             string resp = wasup.SetSystemTime(date, time);

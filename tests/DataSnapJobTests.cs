@@ -96,7 +96,7 @@ namespace SnapView.Tests
 			Assert.Equal("12 mA", vm.Status.SDI12OutputStatus);
 
 			var saved = new DataSnapViewModel(vm.SystemId);
-			Assert.Equal(("Field 7", 15u), (saved.SysCfg.Name, saved.SysCfg.Interval));
+			Assert.Equal(("Field 7", 15u, (DateTime?)null), (saved.SysCfg.Name, saved.SysCfg.Interval, saved.SysCfg.SysCfgDateTime));
 			var sensor = Assert.Single(saved.Sensors);
 			Assert.Equal((probe.Id, "Probe A", "1", "123456", "14", "Moisture [%]"),
 				(sensor.Id, sensor.Name, sensor.Address, sensor.SerialNumber, sensor.SDIVersion, sensor.Reading1Description));
@@ -154,6 +154,11 @@ namespace SnapView.Tests
 			Assert.False(vm.SysCfg.IsModified);
 			Assert.Equal(("North field", 30u, true), (logger.Name, logger.Interval, logger.IdlePower));
 			Assert.Equal("North field", new DataSnapViewModel(vm.SystemId).SysCfg.Name);
+
+			vm.SysCfg.Name = "South field";
+			vm.SysCfg.CancelChanges();
+			vm.SysCfg.SaveToDB();
+			Assert.Equal(("North field", vm.SystemId), (vm.SysCfg.Name, new DataSnapViewModel(vm.SystemId).SysCfg.SystemId));
 
 			string reply = SystemCfg.SetSystemTime(wasup, "02/03/2021", "04:05:06");
 			var clock = new DateTime(2021, 3, 2, 4, 5, 6);

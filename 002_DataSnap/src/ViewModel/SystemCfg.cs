@@ -113,14 +113,15 @@ namespace DataSnap.ViewModel
 
         /// <summary>
         /// Expects "dd/MM/yyyy" and "HH:mm:ss", as produced by SetSystemTime, e.g. "05/03/2012
-        /// 14:07:09". Any other shape throws FormatException from ParseExact.
+        /// 14:07:09". Any other shape throws FormatException from ParseExact. Null when Date or
+        /// Time was never set, as in a config loaded from the database.
         /// </summary>
         public DateTime? SysCfgDateTime
         {
             get
             {
                 var timestring = Date + " " + Time;
-                if (!string.IsNullOrEmpty(timestring))
+                if (!string.IsNullOrEmpty(Date) && !string.IsNullOrEmpty(Time))
                 {
                     return DateTime.ParseExact(timestring, "dd/MM/yyyy HH:mm:ss",
                                                             CultureInfo.InvariantCulture);
@@ -588,10 +589,11 @@ namespace DataSnap.ViewModel
                     var dest = string.Format("{0}=|{1}|", NAME, name);
 
                     // The replace only succeeds when the old value appears exactly in this form.
-                    // Otherwise the text is left unchanged.
+                    // Otherwise the text is left unchanged. An empty name, parsed as the
+                    // placeholder, stands in the text as "NAME=||".
                     if (newmsg.Contains(NAME))
                     {
-                        newmsg = newmsg.Replace(orig, dest);
+                        newmsg = newmsg.Replace(orig, dest).Replace(string.Format("{0}=||", NAME), dest);
                     }
                     else
                     {
@@ -740,6 +742,7 @@ namespace DataSnap.ViewModel
                 catch (Exception ex)
                 {
                     log.ErrorFormat("db open error: {0}", ex.Message);
+                    throw;
                 }
 
                 SqlCeTransaction trans = _conn.BeginTransaction();
@@ -902,7 +905,7 @@ namespace DataSnap.ViewModel
         /// </summary>
         public void CancelChanges()
         { 
-            var cfg = new SystemCfg(null, OriginalMessage);
+            var cfg = new SystemCfg(_vm, OriginalMessage);
 
             OriginalMessage = OriginalMessage;
             Echo = cfg.Echo;

@@ -134,6 +134,23 @@ namespace SnapView.Tests
 			}
 		}
 
+		[Fact]
+		public void WavePointsWhoseHeaderIsNoLongerOnTheLogger_AreSkipped()
+		{
+			var logger = new DataSnapLogger { SerialId = 0x9108 };
+			var wet = Configured(logger, "1", 9002, "Wet");
+			wet.LogsWaveform = true;
+			logger.Run(TimeSpan.FromHours(2));
+			logger.Logs.Remove(1);	// the logger's memory has wrapped over the first reading and header
+			logger.Logs.Remove(2);
+			var vm = Open(logger, out var wasup);
+			SyncLogs(vm, wasup, 100);
+
+			var header = Assert.Single(vm.GetWaveformHeaderLogs(wet.Id));
+			Assert.Equal(20, vm.GetWaveformDataLogs(header.Waveid).Count);
+			Assert.Empty(vm.GetWaveformDataLogs(0));
+		}
+
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]

@@ -211,6 +211,7 @@ namespace DataSnap.ViewModel
                         catch (Exception ex)
                         {
                             log.ErrorFormat("SensorLog.Sync db open error: {0}", ex.Message);
+                            throw;
                         }
 
                         if (logs.Count > 0)
@@ -520,7 +521,8 @@ namespace DataSnap.ViewModel
                                     var waveSQL = "INSERT INTO wavedata (waveid,wavetime,wavevoltage) VALUES (@waveid,@wavetime,@wavevoltage)";
                                     // id is the waveid attached to every point written below. It
                                     // changes only when the lookup or a header insert sets it; a
-                                    // duplicate header sets -1, and its points are not written.
+                                    // duplicate header, or points whose header is not stored, set
+                                    // -1, and those points are not written.
                                     long id = 0L;
                                     if (waveformlogs.Count > 0)
                                     {
@@ -535,7 +537,7 @@ namespace DataSnap.ViewModel
                                             cmd.Parameters["@sensorid"].Value = (long)tmp.SensorId;
                                             cmd.Parameters["@time"].Value = tmp.LogDateTime;
                                             var sid = cmd.ExecuteScalar();
-                                            id = (long)sid;
+                                            id = (sid == null) ? -1 : (long)sid;
                                         }
                                     }
                                     // Order matters. Points are tied to the most recently inserted

@@ -1,5 +1,6 @@
 using System.Globalization;
 using Dalvanix.WASUP;
+using DataSnap;
 using DataSnap.ViewModel;
 using DataSnap.ViewModel.Objects;
 using DataSnapDevice;
@@ -149,6 +150,18 @@ namespace SnapView.Tests
 			var header = Assert.Single(vm.GetWaveformHeaderLogs(wet.Id));
 			Assert.Equal(20, vm.GetWaveformDataLogs(header.Waveid).Count);
 			Assert.Empty(vm.GetWaveformDataLogs(0));
+		}
+
+		[Fact]
+		public void ASensorRowWithoutIdentityFields_Loads()
+		{
+			var logger = new DataSnapLogger { SerialId = 0x9109 };
+			var vm = Open(logger, out _);
+			vm.Context.Add(new SensorcfgDB { Id = 9003, Addr = "2", Name = "Old" });
+			vm.Context.SaveChanges();
+
+			var sensor = Assert.Single(new DataSnapViewModel(vm.SystemId).Sensors);
+			Assert.Equal(("Old", "2", ""), (sensor.Name, sensor.Address, sensor.SDIVersion));
 		}
 
 		[Theory]

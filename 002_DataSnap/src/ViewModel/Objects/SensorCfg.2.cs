@@ -287,8 +287,8 @@ namespace DataSnap.ViewModel.Objects
 
         /// <summary>
         /// Rows are matched by Id here, unlike ModifySensor, which matches by address. An empty
-        /// list does nothing. SaveChanges runs once at the end, and only when a row was added or a
-        /// name or description changed.
+        /// list does nothing. SaveChanges runs once at the end, and only when a row was added or
+        /// one of its stored values changed.
         /// </summary>
         public void SaveToDB()
         {
@@ -389,6 +389,7 @@ namespace DataSnap.ViewModel.Objects
                         if( cfg.Addr != sensor.Address )
                         {
                             cfg.Addr = sensor.Address;
+                            isDirty = true;
                         }
                         if( cfg.Addr != sensor.Address )
                         {
@@ -397,18 +398,22 @@ namespace DataSnap.ViewModel.Objects
                         if( cfg.Company != sensor.Company )
                         {
                             cfg.Company = sensor.Company;
+                            isDirty = true;
                         }
                         if( cfg.Model != sensor.Model )
                         {
                             cfg.Model = sensor.Model;
+                            isDirty = true;
                         }
                         if( cfg.Sn != sensor.SerialNumber )
                         {
                             cfg.Sn = sensor.SerialNumber;
+                            isDirty = true;
                         }
                         if( cfg.Version != sensor.Version )
                         {
                             cfg.Version = sensor.Version;
+                            isDirty = true;
                         }
 
                     }

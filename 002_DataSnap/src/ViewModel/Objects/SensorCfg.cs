@@ -151,7 +151,7 @@ namespace DataSnap.ViewModel.Objects
             }
             set
             {
-                if (this.SDIVersionFormatted != value)
+                if (value != null && this.SDIVersionFormatted != value)
                 {
                     if (value.Length == 3)
                     {
@@ -445,7 +445,7 @@ namespace DataSnap.ViewModel.Objects
                 var t = ParseIdentificationString(list[IDENTITY]);
                 if (t != null && !string.IsNullOrEmpty(t.ToString()))
                 {
-                    this.IdentityString = t.ToString();
+                    this.IdentityString = list[IDENTITY];
                     this.Address = t.Item1;
                     this.SDIVersion = t.Item2;
                     this.Company = t.Item3;
@@ -608,10 +608,10 @@ namespace DataSnap.ViewModel.Objects
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(Address);
-            sb.Append(SDIVersion.PadRight(2));
-            sb.Append(Company.PadRight(8));
-            sb.Append(Model.PadRight(6));
-            sb.Append(Version.PadRight(3));
+            sb.Append((SDIVersion ?? string.Empty).PadRight(2));
+            sb.Append((Company ?? string.Empty).PadRight(8));
+            sb.Append((Model ?? string.Empty).PadRight(6));
+            sb.Append((Version ?? string.Empty).PadRight(3));
             sb.Append(SerialNumber);
             return sb.ToString();
         }

@@ -21,20 +21,27 @@ namespace DataSnap.ViewModel
 
         public void ContentCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only Remove and Add are handled. Replace and Reset leave handlers as they are, so
-            // items put in by Replace are not watched.
-            if (e.Action == NotifyCollectionChangedAction.Remove)
+            // Items leaving (Remove, Replace) are unwatched and items arriving (Add, Replace) are
+            // watched. Clear raises Reset with no items, so ClearItems unwatches them first.
+            if (e.OldItems != null)
             {
                 foreach (DataSnapViewModel item in e.OldItems)
                     //Removed items
                     item.PropertyChanged -= OnPropertyChanged;
             }
-            else if (e.Action == NotifyCollectionChangedAction.Add)
+            if (e.NewItems != null)
             {
                 foreach (DataSnapViewModel item in e.NewItems)
                     //Added items
                     item.PropertyChanged += OnPropertyChanged;
             }
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (DataSnapViewModel item in this)
+                item.PropertyChanged -= OnPropertyChanged;
+            base.ClearItems();
         }
 
         /// <summary>

@@ -18,9 +18,18 @@ namespace DataSnap.ViewModel
 
         /// <summary>
         /// This event is declared separately from the one ObservableCollection raises for its own
-        /// Count and indexer changes, so it fires only through RaisePropertyChanged.
+        /// Count and indexer changes; OnPropertyChanged passes those on to it, so it fires for
+        /// them as well as through RaisePropertyChanged.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
+        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, e);
+            }
+        }
         /// <summary>
         /// Method to raise the public event
         /// </summary>

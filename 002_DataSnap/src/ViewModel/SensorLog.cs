@@ -70,6 +70,7 @@ namespace DataSnap.ViewModel
                     // LogDateTime and LogDateTimeLong are derived from Date and Time, so bindings
                     // to them are refreshed here too. The Time setter does the same.
                     RaisePropertyChanged("LogDateTime");
+                    RaisePropertyChanged("LogDateTimeLong");
                 }
             }
         }
@@ -84,6 +85,7 @@ namespace DataSnap.ViewModel
                     _Time = value;
                     RaisePropertyChanged("Time");
                     RaisePropertyChanged("LogDateTime");
+                    RaisePropertyChanged("LogDateTimeLong");
                 }
             }
         }

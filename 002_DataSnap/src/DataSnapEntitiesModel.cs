@@ -252,7 +252,7 @@ namespace DataSnap
 
                             connection.Open();
 
-                            SqlCeCommand sqlCmd = new SqlCeCommand();
+                            using SqlCeCommand sqlCmd = new SqlCeCommand();
                             sqlCmd.Connection = connection;
                             // The only upgrade applied to an existing file is adding statuslog.
                             // Other schema changes reach only newly created databases.

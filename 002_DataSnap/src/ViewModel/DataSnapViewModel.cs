@@ -979,6 +979,9 @@ namespace DataSnap.ViewModel
 
                 // all available sensors is either not in the configuretion present (available) or already configured (auto is a no op)
                 availSensors.AddRange(Sensors);
+                // The progress reports below add to Sensors on the UI thread, so the loop reads a copy.
+                SensorCfgList configured = new SensorCfgList();
+                configured.AddRange(Sensors);
                
                 foreach (SensorCfg availSensor in availSensors)
                 {
@@ -989,12 +992,12 @@ namespace DataSnap.ViewModel
 
                     if (availSensor.IsDalvanixSensor)
                     {
-                        SensorCfg exists = Sensors.FirstOrDefault(o => o.SerialNumber.Equals(availSensor.SerialNumber));
+                        SensorCfg exists = configured.FirstOrDefault(o => o.SerialNumber.Equals(availSensor.SerialNumber));
 
                         if (exists == null)
                         {
                             int cnt = foundSensors.Where(o => o.Address.Equals(availSensor.Address)).Count();
-                            int acccnt = Sensors.Where(o => o.Address.Equals(availSensor.Address)).Count();
+                            int acccnt = configured.Where(o => o.Address.Equals(availSensor.Address)).Count();
                             // A new address is taken if the found address is "0", is shared by
                             // more than one found sensor, or is already used by a configured
                             // sensor. Free addresses are checked against both lists so that the
@@ -1003,7 +1006,7 @@ namespace DataSnap.ViewModel
                             {
                                 SensorCfgList inUseAddrs = new SensorCfgList();
                                 inUseAddrs.AddRange(foundSensors);
-                                inUseAddrs.AddRange(Sensors);
+                                inUseAddrs.AddRange(configured);
                                 string newaddr = GetNextValidSensorAddress(inUseAddrs);
                                 availSensor.Address = newaddr;
                                 // The address is changed by serial number, so this works even

@@ -267,6 +267,12 @@ namespace DataSnap.ViewModel
                         continue;
                     }
                     var end1 = msg.IndexOf('|', begin + 1);
+                    // An opening pipe without a closing one is left in the text as it is.
+                    if (end1 < 0)
+                    {
+                        complete = true;
+                        continue;
+                    }
                     end = end1 - begin;
                     // Each |...| block is cut out and leaves an empty "||" in place. For "A=1 B=|x
                     // y| C=2" the text becomes "A=1 B=|| C=2" and messages holds "x y".

@@ -218,7 +218,7 @@ namespace Dalvanix.WASUP
             }
             //Make it 2s compliment
             CalcCheckSum = (byte)(CalcCheckSum ^ 0xFF);
-            CalcCheckSum = (byte)((int)CalcCheckSum + 1);
+            CalcCheckSum = (byte)(CalcCheckSum + 1);
             if (CalcCheckSum != CheckSum)
                 throw new Exception("Checksum error parsing IntelHEx Record " + strRec);
             if (RecType == 1)

@@ -23,8 +23,8 @@ namespace Dalvanix.WASUP
 				{
 					return -1;	// bad packet (can't have <6 bytes)
 				}
-				int tmp = (int)Data[2];
-				tmp = tmp * 256 + (int)Data[1];
+				int tmp = Data[2];
+				tmp = tmp * 256 + Data[1];
 				return tmp;
 			}
 			set

@@ -140,7 +140,6 @@ namespace Dalvanix.WASUP
             while (true)
             {
                 retry++;
-                IOBuffer msg = new IOBuffer(buf);
                 ack = m_connection.SendMessage(buf);
                 if (ack.Success)
                 {

@@ -221,9 +221,7 @@ namespace Dalvanix.WASUP
 
         protected string GetString(int idx, int length)
         {
-            string s = string.Empty;
-            s = TrimNullTerminator(Encoding.Default.GetString(_Buffer, idx, length));
-            return s;
+            return TrimNullTerminator(Encoding.Default.GetString(_Buffer, idx, length));
         }
 
         protected void SetString(int idx, int length, string value)

@@ -123,8 +123,7 @@ namespace Dalvanix.WASUP
 		{
 			get
 			{
-				byte tmp = this.DataType;
-				switch (tmp)
+				switch (this.DataType)
 				{
 					case DataType_Int8:
 						return 1;
@@ -161,9 +160,7 @@ namespace Dalvanix.WASUP
 				{
 					return 0;
 				}
-				int SizeofEachItem = SizeofDataItem;
-				int numitems = tmpPayloadLength / SizeofEachItem;
-				return numitems;
+				return tmpPayloadLength / SizeofDataItem;
 			}
 		}
 

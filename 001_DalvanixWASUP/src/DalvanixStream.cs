@@ -130,7 +130,7 @@ namespace Dalvanix.WASUP
             if (seekLog.Equals(SeekLogStart.Next)) seekFlags += 0x80;
             buf[0] = m_connection.MCB;
             buf[1] = m_connection.ConnectionId;
-            buf[2] = 8;
+            buf[2] = (byte)WellKnownCommands.FSSeek;
             buf[3] = (byte)(2 + seekData.Length);
             buf[4] = 0;
             buf[5] = Handle;
@@ -209,7 +209,7 @@ namespace Dalvanix.WASUP
             byte[] buf = new byte[8];
             buf[0] = m_connection.MCB;
             buf[1] = m_connection.ConnectionId;
-            buf[2] = 6;
+            buf[2] = (byte)WellKnownCommands.FSRead;
             buf[3] = 3;
             buf[4] = 0;
             buf[5] = Handle;
@@ -299,7 +299,7 @@ namespace Dalvanix.WASUP
             byte[] buf = new byte[6 + bytes.Length];
             buf[0] = m_connection.MCB;
             buf[1] = m_connection.ConnectionId;
-            buf[2] = 7;
+            buf[2] = (byte)WellKnownCommands.FSWrite;
             Array.Copy(BitConverter.GetBytes((UInt16)(bytes.Length + 1)), 0, buf, 3, 2);
             buf[5] = Handle;
             Array.Copy(bytes, 0, buf, 6, bytes.Length);
@@ -359,7 +359,7 @@ namespace Dalvanix.WASUP
             byte[] buf = new byte[6];
             buf[0] = m_connection.MCB;
             buf[1] = m_connection.ConnectionId;
-            buf[2] = 5;
+            buf[2] = (byte)WellKnownCommands.FSClose;
             buf[3] = 1;
             buf[4] = 0;
             buf[5] = Handle;

@@ -338,7 +338,7 @@ namespace Dalvanix.WASUP
 			message[2] = (byte)WellKnownCommands.UseDevice;
 			message[3] = 9; //DataLength
 			message[4] = 0;
-			message[5] = 0;
+			message[5] = (byte)UseDeviceOperation.SetAddress;
 			Array.Copy(BitConverter.GetBytes(MACAddress), 0, mac, 0, 8);
 			Array.Reverse(mac);
 			Array.Copy(mac, 0, message, 6, 8);

@@ -1,7 +1,7 @@
 namespace Dalvanix.WASUP
 {
 	/// <summary>
-	/// Operation byte of UseDevice and ClearDevice; SetPassThruAddress sends SetAddress as the literal 0.
+	/// Operation byte of UseDevice and ClearDevice.
 	/// </summary>
 	public enum UseDeviceOperation
 	{

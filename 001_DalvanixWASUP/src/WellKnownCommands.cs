@@ -1,7 +1,7 @@
 namespace Dalvanix.WASUP
 {
 	/// <summary>
-	/// Command byte of a packet (header offset 2). DalvanixStream sends Close, Read, Write and Seek as the literals 5 to 8, and QueryConnection leaves the byte at 0.
+	/// Command byte of a packet (header offset 2). QueryConnection leaves the byte at 0.
 	/// </summary>
 	public enum WellKnownCommands
 	{

@@ -334,9 +334,9 @@ namespace Dalvanix.WASUP
 		#region ICommStream Members
 
 		
-		void ICommStream.Write(byte[] b, int c, int l)
+		void ICommStream.Write(byte[] buffer, int offset, int count)
 		{
-			Write(b, c, l);
+			Write(buffer, offset, count);
 		}
 
 		bool ICommStream.IsOpen

@@ -270,7 +270,7 @@ namespace Dalvanix.WASUP
             int bytesToWrite = len;
             int start = idx;
             int iCumulativeBytesWritten = 0;
-            int temp = 0;
+            int written = 0;
             while (bytesToWrite > 0)
             {
                 if (bytesToWrite <= MaxSize)
@@ -284,10 +284,10 @@ namespace Dalvanix.WASUP
                 {
                     byte[] startBytes = new byte[MaxSize];
                     Array.Copy(bytes, start, startBytes, 0, MaxSize);
-                    temp = UnlimitedWrite(startBytes);
-                    iCumulativeBytesWritten += temp;
-                    start += temp;
-                    bytesToWrite -= temp;
+                    written = UnlimitedWrite(startBytes);
+                    iCumulativeBytesWritten += written;
+                    start += written;
+                    bytesToWrite -= written;
                 }
             }
             return iCumulativeBytesWritten;

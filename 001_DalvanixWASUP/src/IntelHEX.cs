@@ -97,7 +97,7 @@ namespace Dalvanix.WASUP
         {
             List<IntelHEXRecord> ret = new List<IntelHEXRecord>();
             int count = 0;
-            int rectype = 0;
+            int maxLen = 0;
             int nextAddr = Records[0].Address;
             List<IntelHEXRecord> mergeRecs = new List<IntelHEXRecord>();
 
@@ -105,8 +105,8 @@ namespace Dalvanix.WASUP
 
             foreach (IntelHEXRecord rec in Records)
             {
-                if (rec.Len > rectype)
-                    rectype = rec.Len;
+                if (rec.Len > maxLen)
+                    maxLen = rec.Len;
                 if ((count + rec.Data.Length <= MaxSize) && (rec.Address == nextAddr))
                 {
                     mergeRecs.Add(rec);

@@ -23,9 +23,9 @@ namespace Dalvanix.WASUP
 				{
 					return -1;	// bad packet (can't have <6 bytes)
 				}
-				int tmp = Data[2];
-				tmp = tmp * 256 + Data[1];
-				return tmp;
+				int length = Data[2];
+				length = length * 256 + Data[1];
+				return length;
 			}
 			set
 			{

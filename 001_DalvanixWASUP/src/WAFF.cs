@@ -266,12 +266,12 @@ namespace Dalvanix.WASUP
 				{
 					// Packs major into the top byte, minor into the next and build into the low 16
 					// bits; 2.3.10 gives 2 << 24 | 3 << 16 | 10 = 0x0203000A.
-					uint tmp = MajorRevision;
-					tmp *= 256;
-					tmp += MinorRevision;
-					tmp *= 65536;
-					tmp += Build;
-					return tmp; // version is in [Rev][Minor][Build] format
+					uint version = MajorRevision;
+					version *= 256;
+					version += MinorRevision;
+					version *= 65536;
+					version += Build;
+					return version; // version is in [Rev][Minor][Build] format
 				}
 				else if (FormatType == 3)
 				{

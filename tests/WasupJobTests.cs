@@ -41,7 +41,7 @@ namespace SnapView.Tests
 			var logger = new DataSnapLogger { Name = "North field", RecommendedTimeout = 1500 };
 			var conn = Open(logger, out var wasup);
 			Assert.Equal(1500, wasup.DefaultCommTimeout);
-			Assert.Equal(logger.MaxBufferSize, wasup.RecieveBufferSize);
+			Assert.Equal(logger.MaxBufferSize, wasup.ReceiveBufferSize);
 			Assert.Same(conn, Assert.Single(wasup.Connections));
 
 			var query = IOConnection.QueryConnection(wasup, conn.ConnectionId, 0);

@@ -106,7 +106,7 @@ namespace Dalvanix.WASUP
 				// The device's recommended timeout and maximum data length become the protocol
 				// defaults. This applies to every later send on that Protocol object.
 				wasup.DefaultCommTimeout = this.Timeout;
-				wasup.RecieveBufferSize = this.MaxBufferSize;
+				wasup.ReceiveBufferSize = this.MaxBufferSize;
 				m_wasup = wasup;
 				// When opening, the assigned id comes from byte 11 of the reply and replaces byte
 				// 1.

@@ -64,7 +64,7 @@ namespace Dalvanix.WASUP
 		/// Milliseconds to wait for a reply. Opening a connection sets it to the device's value.
 		/// </summary>
 		public int DefaultCommTimeout { get; set; } = 3000;
-		public int RecieveBufferSize { get; set; } = 1024;
+		public int ReceiveBufferSize { get; set; } = 1024;
 
 		public Protocol()
 		{

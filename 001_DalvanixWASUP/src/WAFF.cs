@@ -29,13 +29,13 @@ namespace Dalvanix.WASUP
 		private const int IDX_DATA = 64;
 		private const int TARGET_LENGTH = 14;
 
-		private enum DataBlockFormratTypes
+		private enum DataBlockFormatTypes
 		{
 			RawData = 0,
 			STM32ArmSimplexCode = 1
 		}
 
-		private enum EncriptionTypes
+		private enum EncryptionTypes
 		{
 			None_Default = 0,
 			BitwiseInvert = 1,

@@ -1,5 +1,4 @@
 using System;
-using Dalvanix.WASUP.CommandSpace;
 using System.Globalization;
 
 namespace DataSnap.ViewModel.Objects

@@ -271,7 +271,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 0 + OpenAccessEnhancedInheritedFieldCount;
                     // A field the state manager reports as not yet loaded is fetched through it,
@@ -294,7 +294,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetNullableField<bool>(instance, 0 + OpenAccessEnhancedInheritedFieldCount, instance.Active1, value);
                     // Returning here leaves the backing field to the state manager. Assigning it
@@ -312,7 +312,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 1 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -329,7 +329,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 1 + OpenAccessEnhancedInheritedFieldCount, instance.Addr1, value);
                     return;
@@ -343,7 +343,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 2 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -360,7 +360,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 2 + OpenAccessEnhancedInheritedFieldCount, instance.Company1, value);
                     return;
@@ -381,7 +381,7 @@ namespace DataSnap
             // Unlike the other setters, the flags are not checked here. Whenever a state manager
             // is attached, a key change is always reported to it.
             Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-            if ((object)stateManager != null)
+            if (stateManager != null)
             {
                 stateManager.SetField<long>(instance, 3 + OpenAccessEnhancedInheritedFieldCount, instance.Id1, value);
                 return;
@@ -394,7 +394,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 4 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -411,7 +411,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 4 + OpenAccessEnhancedInheritedFieldCount, instance.Model1, value);
                     return;
@@ -425,7 +425,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 5 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -442,7 +442,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 5 + OpenAccessEnhancedInheritedFieldCount, instance.Name1, value);
                     return;
@@ -456,7 +456,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 6 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -473,7 +473,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 6 + OpenAccessEnhancedInheritedFieldCount, instance.R1descr1, value);
                     return;
@@ -487,7 +487,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 7 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -504,7 +504,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 7 + OpenAccessEnhancedInheritedFieldCount, instance.R2descr1, value);
                     return;
@@ -518,7 +518,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 8 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -535,7 +535,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 8 + OpenAccessEnhancedInheritedFieldCount, instance.R3descr1, value);
                     return;
@@ -549,7 +549,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 9 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -566,7 +566,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 9 + OpenAccessEnhancedInheritedFieldCount, instance.R4descr1, value);
                     return;
@@ -580,7 +580,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 10 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -597,7 +597,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 10 + OpenAccessEnhancedInheritedFieldCount, instance.R5descr1, value);
                     return;
@@ -611,7 +611,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 11 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -628,7 +628,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 11 + OpenAccessEnhancedInheritedFieldCount, instance.Sdiversion1, value);
                     return;
@@ -642,7 +642,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 12 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -659,7 +659,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 12 + OpenAccessEnhancedInheritedFieldCount, instance.Sn1, value);
                     return;
@@ -673,7 +673,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags > 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     int fieldNo = 13 + OpenAccessEnhancedInheritedFieldCount;
                     if (!stateManager.IsLoaded(instance, fieldNo))
@@ -690,7 +690,7 @@ namespace DataSnap
             if (instance.OpenAccessEnhancedFlags != 0)
             {
                 Telerik.OpenAccess.SPI.dataobjects.StateManager stateManager = instance.OpenAccessEnhancedStateManager;
-                if ((object)stateManager != null)
+                if (stateManager != null)
                 {
                     stateManager.SetStringField(instance, 13 + OpenAccessEnhancedInheritedFieldCount, instance.Version1, value);
                     return;
@@ -732,9 +732,7 @@ namespace DataSnap
                     Company1 = OpenAccessEnhancedStateManager.ReplacingStringField(this, index);
                     return;
                 case 3: 
-                    // The value returned for the key slot is cast to long before it is stored in
-                    // Id1.
-                    Id1 = (long)OpenAccessEnhancedStateManager.ReplacingField<long>(this, index);
+                    Id1 = OpenAccessEnhancedStateManager.ReplacingField<long>(this, index);
                     return;
                 case 4: 
                     Model1 = OpenAccessEnhancedStateManager.ReplacingStringField(this, index);
@@ -874,7 +872,7 @@ namespace DataSnap
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         private static Telerik.OpenAccess.SPI.dataobjects.PersistenceCapable OpenAccessEnhancedCreateInstance()
         {
-            return (Telerik.OpenAccess.SPI.dataobjects.PersistenceCapable)new SensorcfgDB();
+            return new SensorcfgDB();
         }
 
         private static readonly int OpenAccessEnhancedSlotCount;

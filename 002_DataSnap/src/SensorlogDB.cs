@@ -578,7 +578,7 @@ namespace DataSnap{
 			if (OpenAccessEnhancedStateManager == null) return;
 			// Flags are read only from a state manager; an instance without one keeps its flags at
 			// 0 and so uses plain field access in all accessors.
-			OpenAccessEnhancedFlags = OpenAccessEnhancedStateManager.ReplacingFlags((PersistenceCapable)this);
+			OpenAccessEnhancedFlags = OpenAccessEnhancedStateManager.ReplacingFlags(this);
 		}
 
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -658,7 +658,7 @@ namespace DataSnap{
         {
             // The cast throws InvalidCastException for any id that is not a LongIdentity.
             LongIdentity lid = (LongIdentity)id;
-            this.Logid1 = (long)lid.getKey();
+            this.Logid1 = lid.getKey();
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]

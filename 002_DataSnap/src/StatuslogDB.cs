@@ -760,7 +760,7 @@ namespace DataSnap
         {
             // An id of any other type throws InvalidCastException. A null id casts to null and
             // then throws on getKey.
-            Telerik.OpenAccess.RT.OID.LongIdentity loid = (Telerik.OpenAccess.RT.OID.LongIdentity)(object)oid;
+            Telerik.OpenAccess.RT.OID.LongIdentity loid = (Telerik.OpenAccess.RT.OID.LongIdentity)oid;
             // Writes the field directly, bypassing the key setter and any manager notification.
             Logid1 = loid.getKey();
         }

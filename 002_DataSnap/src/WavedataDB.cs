@@ -379,7 +379,7 @@ namespace DataSnap
         static WavedataDB() {
             global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo[] f;
 		global::System.Type t = null;
-            WavedataDB.OpenAccessEnhancedSlotCount = ((int)(4));
+            WavedataDB.OpenAccessEnhancedSlotCount = 4;
 			// Slot numbers come from the position in this array: Uid1 is 0, Waveid1 is 1,
 			// Wavetime1 is 2 and Wavevoltage1 is 3. Wavetime comes before Wavevoltage here, unlike
 			// the property order. The accessors and both switches use the same numbers, so all of
@@ -410,7 +410,7 @@ namespace DataSnap
         public static int OpenAccessEnhancedGetManagedFieldCount() {
             // With no inherited fields this is 4 + 0 = 4. It must agree with the slot count set in
             // the static constructor.
-            return ((int)(4) + WavedataDB.OpenAccessEnhancedInheritedFieldCount);
+            return (4 + WavedataDB.OpenAccessEnhancedInheritedFieldCount);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]

@@ -78,7 +78,7 @@ namespace DataSnap.ViewModel
             if (value == null)
             {
                 // Four zero bytes read back as 0.0f.
-                var bytes = BitConverter.GetBytes((int)0);
+                var bytes = BitConverter.GetBytes(0);
                 Array.Copy(bytes, 0, _Buffer, idx, 4);
             }
             else

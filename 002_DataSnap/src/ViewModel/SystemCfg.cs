@@ -853,8 +853,7 @@ namespace DataSnap.ViewModel
         public static SystemCfg GetDataFromController(DataSnapViewModel vm, Protocol wasup)
         {
             string cfgstring = wasup.GetSystemConfig();
-            SystemCfg cfg = new SystemCfg(vm,cfgstring);
-            return cfg;
+            return new SystemCfg(vm,cfgstring);
         }
 
         /// <summary>
@@ -875,9 +874,7 @@ namespace DataSnap.ViewModel
                 time = now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             }
 
-            string resp = wasup.SetSystemTime(date, time);
-
-            return resp;
+            return wasup.SetSystemTime(date, time);
         }
        
         public void GetFromDB()

@@ -198,8 +198,7 @@ namespace DataSnap.ViewModel
                     return "ON";
 
                 float mA = _OutputCurrent;
-                string ss = mA.ToString("F0") + " mA";
-                return ss;
+                return mA.ToString("F0") + " mA";
             }
         }
         #endregion

@@ -18,15 +18,13 @@ namespace DataSnap.ViewModel
         public static DateTime IntToTime(int time)
         {
             // Seconds since 2000-01-01; 86400 gives 2000-01-02.
-            var d = new DateTime(2000, 1, 1).AddSeconds(time);
-            return d;
+            return new DateTime(2000, 1, 1).AddSeconds(time);
         }
 
         public static int TimeToInt(DateTime time)
         {
             // Fractional seconds are dropped when cast to int.
-            var span = (int) time.Subtract(new DateTime(2000, 1, 1)).TotalSeconds;
-            return span;
+            return (int) time.Subtract(new DateTime(2000, 1, 1)).TotalSeconds;
         }
 
         public byte[] Buffer

@@ -247,9 +247,7 @@ namespace DataSnap.ViewModel.Objects
                     // Wrapped in the IDENTITY=|...| form so the same string constructor used for
                     // controller config lines can parse it.
                     info = string.Format( "IDENTITY=|{0}|", info );
-                    var s = new SensorCfg( info );
-
-                    return s;
+                    return new SensorCfg( info );
                 }
                 else
                 {

@@ -724,7 +724,7 @@ namespace DataSnap
             // The array position is the slot number. Each entry must name the private field
             // holding that slot. The bool arguments mark Logid as the key and the others as
             // default-fetched.
-            PersistentClassesRegistry.RegistryFieldInfo[] fieldInfos = new PersistentClassesRegistry.RegistryFieldInfo[8];
+            PersistentClassesRegistry.RegistryFieldInfo[] fieldInfos = new PersistentClassesRegistry.RegistryFieldInfo[OpenAccessEnhancedSlotCount];
             fieldInfos[0] = new PersistentClassesRegistry.RegistryFieldInfo(typeof(StatuslogDB).GetField("AvgCurrent1", BindingFlags.NonPublic | BindingFlags.Instance), false, true, false, "AvgCurrent");
             fieldInfos[1] = new PersistentClassesRegistry.RegistryFieldInfo(typeof(StatuslogDB).GetField("Logid1", BindingFlags.NonPublic | BindingFlags.Instance), true, false, false, "Logid");
             fieldInfos[2] = new PersistentClassesRegistry.RegistryFieldInfo(typeof(StatuslogDB).GetField("ReadTime1", BindingFlags.NonPublic | BindingFlags.Instance), false, true, false, "ReadTime");

@@ -478,8 +478,7 @@ namespace DataSnap.ViewModel
         }
 
         /// <summary>
-        /// Results are in time order. The 1 passed to SensorLog marks a sensor record, matching 0
-        /// for error and 3 for status logs below.
+        /// Results are in time order.
         /// </summary>
         public List<SensorLog> GetSensorLogs(string snapname, string snapid,
             uint sensorId, string sensorname)
@@ -487,7 +486,7 @@ namespace DataSnap.ViewModel
             var logs = Context.SensorlogDBs
                 .Where(q => q.Sensorid.Equals(sensorId))
                 .OrderBy(q => q.Time)
-                .Select(q => new SensorLog(snapname, snapid, 1, q.Time, (uint)q.Sensorid, 
+                .Select(q => new SensorLog(snapname, snapid, SensorLog.LogType_DATA, q.Time, (uint)q.Sensorid, 
                     sensorname, (uint)q.Logid,
                     q.Data1, q.Data2,q.Data3,q.Data4,q.Data5));
             return logs.ToList();
@@ -502,7 +501,7 @@ namespace DataSnap.ViewModel
         {
             var logs = Context.ErrorlogDBs
                 .OrderBy(q => q.Time)
-                .Select(q => new SensorLog(snapname, snapid, 0, q.Time, (uint)q.Sensorid, 
+                .Select(q => new SensorLog(snapname, snapid, SensorLog.LogType_ERROR, q.Time, (uint)q.Sensorid, 
                     String.Empty, (uint)q.Logid,
                     q.Errcode, q.Errdata1, q.Errdata2,null, null));
             return logs.ToList();
@@ -516,7 +515,7 @@ namespace DataSnap.ViewModel
         {
             var logs = Context.StatuslogDBs
                 .OrderBy(q => q.Time)
-                .Select(q => new SensorLog(snapname, snapid, 3, q.Time, (uint)q.Sensorid, 
+                .Select(q => new SensorLog(snapname, snapid, SensorLog.LogType_STATUS, q.Time, (uint)q.Sensorid, 
                     String.Empty, (uint)q.Logid,
                     q.ReadTime, q.Voltage, q.SleepCurrent, q.Temperature, q.AvgCurrent));
             return logs.ToList();
@@ -535,7 +534,7 @@ namespace DataSnap.ViewModel
                 .Where(q => q.Time >= start)
                 .Where(q => q.Time <= stop)
                 .OrderBy(q => q.Time)           
-                .Select(q => new SensorLog(snapname, snapid, 1, q.Time, (uint)q.Sensorid, 
+                .Select(q => new SensorLog(snapname, snapid, SensorLog.LogType_DATA, q.Time, (uint)q.Sensorid, 
                     sensorname,(uint) q.Logid,  q.Data1, q.Data2, q.Data3, q.Data4, q.Data5));
 
             return logs.ToList();

@@ -715,7 +715,7 @@ namespace DataSnap.ViewModel
             {
                 // The entry is forced to LogType_ERROR so IsErrorLog is true. GetErrorDescription
                 // below returns an empty string for any other type.
-                LogType = 0;
+                LogType = LogType_ERROR;
                 // strIndex below 4 means the failure came before LogType was parsed, so Date or
                 // Time may be missing or bad. They get fixed values that LogDateTime can parse.
                 // Failures after that point keep the date and time already read.

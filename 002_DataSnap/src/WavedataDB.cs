@@ -105,47 +105,47 @@ namespace DataSnap
         /// </summary>
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public bool OpenAccessEnhancedIsPersistent() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return false;
             }
-            return s.IsPersistent(this);
+            return sm.IsPersistent(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public bool OpenAccessEnhancedIsTransactional() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return false;
             }
-            return s.IsTransactional(this);
+            return sm.IsTransactional(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public bool OpenAccessEnhancedIsNew() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return false;
             }
-            return s.IsNew(this);
+            return sm.IsNew(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public bool OpenAccessEnhancedIsDirty(string fieldName) {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return false;
             }
-            return s.IsDirty(this, fieldName);
+            return sm.IsDirty(this, fieldName);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public bool OpenAccessEnhancedIsDeleted() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return false;
             }
-            return s.IsDeleted(this);
+            return sm.IsDeleted(this);
         }
         
         /// <summary>
@@ -154,29 +154,29 @@ namespace DataSnap
         /// </summary>
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public void OpenAccessEnhancedMakeDirty(string fieldName) {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return;
             }
-            s.MakeDirty(this, fieldName);
+            sm.MakeDirty(this, fieldName);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public global::Telerik.OpenAccess.SPI.IPersistenceManager OpenAccessEnhancedGetPersistenceManager() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return null;
             }
-            return s.GetPersistenceManager(this);
+            return sm.GetPersistenceManager(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public global::Telerik.OpenAccess.IObjectId OpenAccessEnhancedGetObjectId() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return null;
             }
-            return s.GetObjectId(this);
+            return sm.GetObjectId(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
@@ -188,9 +188,9 @@ namespace DataSnap
         public static void OpenAccessEnhancedSetUid1(WavedataDB instance, int value) {
             // Unlike the other setters, the key is routed through the manager whenever one is
             // attached, whatever the flags.
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == false)) {
-                s.SetField(instance, (0 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Uid1, value);
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == false)) {
+                sm.SetField(instance, (0 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Uid1, value);
             }
             else {
                 instance.Uid1 = value;
@@ -203,11 +203,11 @@ namespace DataSnap
             // attached and the slot is not yet loaded. The current backing field is passed along
             // with the request. In every other case the backing field is returned as is.
             if ((instance.OpenAccessEnhancedFlags > 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    int b = 1 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
-                    if ((s.IsLoaded(instance, b) == false)) {
-                        return s.GetField<long>(instance, b, instance.Waveid1);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    int slot = 1 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
+                    if ((sm.IsLoaded(instance, slot) == false)) {
+                        return sm.GetField<long>(instance, slot, instance.Waveid1);
                     }
                 }
             }
@@ -220,9 +220,9 @@ namespace DataSnap
             // negative values, which the getter treats as a plain read. With flags 0 or no
             // manager, the field is written directly and the change is not tracked.
             if ((instance.OpenAccessEnhancedFlags != 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    s.SetField(instance, (1 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Waveid1, value);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    sm.SetField(instance, (1 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Waveid1, value);
                     return;
                 }
             }
@@ -232,11 +232,11 @@ namespace DataSnap
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public static int OpenAccessEnhancedGetWavetime1(WavedataDB instance) {
             if ((instance.OpenAccessEnhancedFlags > 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    int b = 2 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
-                    if ((s.IsLoaded(instance, b) == false)) {
-                        return s.GetField<int>(instance, b, instance.Wavetime1);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    int slot = 2 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
+                    if ((sm.IsLoaded(instance, slot) == false)) {
+                        return sm.GetField<int>(instance, slot, instance.Wavetime1);
                     }
                 }
             }
@@ -246,9 +246,9 @@ namespace DataSnap
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public static void OpenAccessEnhancedSetWavetime1(WavedataDB instance, int value) {
             if ((instance.OpenAccessEnhancedFlags != 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    s.SetField(instance, (2 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Wavetime1, value);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    sm.SetField(instance, (2 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Wavetime1, value);
                     return;
                 }
             }
@@ -258,11 +258,11 @@ namespace DataSnap
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public static float OpenAccessEnhancedGetWavevoltage1(WavedataDB instance) {
             if ((instance.OpenAccessEnhancedFlags > 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    int b = 3 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
-                    if ((s.IsLoaded(instance, b) == false)) {
-                        return s.GetField<float>(instance, b, instance.Wavevoltage1);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    int slot = 3 + WavedataDB.OpenAccessEnhancedInheritedFieldCount;
+                    if ((sm.IsLoaded(instance, slot) == false)) {
+                        return sm.GetField<float>(instance, slot, instance.Wavevoltage1);
                     }
                 }
             }
@@ -272,9 +272,9 @@ namespace DataSnap
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public static void OpenAccessEnhancedSetWavevoltage1(WavedataDB instance, float value) {
             if ((instance.OpenAccessEnhancedFlags != 0)) {
-                global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = instance.OpenAccessEnhancedStateManager;
-                if ((object.ReferenceEquals(s, null) == false)) {
-                    s.SetField(instance, (3 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Wavevoltage1, value);
+                global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
+                if ((object.ReferenceEquals(sm, null) == false)) {
+                    sm.SetField(instance, (3 + WavedataDB.OpenAccessEnhancedInheritedFieldCount), instance.Wavevoltage1, value);
                     return;
                 }
             }
@@ -336,20 +336,20 @@ namespace DataSnap
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public virtual void OpenAccessEnhancedPreSerialize() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return;
             }
-            s.PreSerialize(this);
+            sm.PreSerialize(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public virtual void OpenAccessEnhancedReplaceFlags() {
-            global::Telerik.OpenAccess.SPI.dataobjects.StateManager s = this.OpenAccessEnhancedStateManager;
-            if ((object.ReferenceEquals(s, null) == true)) {
+            global::Telerik.OpenAccess.SPI.dataobjects.StateManager sm = this.OpenAccessEnhancedStateManager;
+            if ((object.ReferenceEquals(sm, null) == true)) {
                 return;
             }
-            this.OpenAccessEnhancedFlags = s.ReplacingFlags(this);
+            this.OpenAccessEnhancedFlags = sm.ReplacingFlags(this);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
@@ -377,24 +377,24 @@ namespace DataSnap
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         static WavedataDB() {
-            global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo[] f;
-		global::System.Type t = null;
+            global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo[] infos;
+		global::System.Type baseType = null;
             WavedataDB.OpenAccessEnhancedSlotCount = 4;
 			// Slot numbers come from the position in this array: Uid1 is 0, Waveid1 is 1,
 			// Wavetime1 is 2 and Wavevoltage1 is 3. Wavetime comes before Wavevoltage here, unlike
 			// the property order. The accessors and both switches use the same numbers, so all of
 			// them must change together.
-			f = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo[WavedataDB.OpenAccessEnhancedSlotCount];
+			infos = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo[WavedataDB.OpenAccessEnhancedSlotCount];
             // The field names are looked up by reflection. Renaming a backing field without
             // updating its string here makes GetField return null for that slot.
-            f[0] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Uid1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), true, false, false, "Uid");
-            f[1] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Waveid1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Waveid");
-            f[2] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Wavetime1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Wavetime");
-            f[3] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Wavevoltage1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Wavevoltage");
-            global::System.Type oid = typeof(global::Telerik.OpenAccess.RT.OID.IntIdentity);
+            infos[0] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Uid1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), true, false, false, "Uid");
+            infos[1] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Waveid1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Waveid");
+            infos[2] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Wavetime1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Wavetime");
+            infos[3] = new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegistryFieldInfo(typeof(WavedataDB).GetField("Wavevoltage1", (global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic)), false, true, false, "Wavevoltage");
+            global::System.Type idType = typeof(global::Telerik.OpenAccess.RT.OID.IntIdentity);
             // Registers the type with integer identities and the factory below, which the runtime
             // uses to create empty instances.
-            global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegisterType(typeof(global::DataSnap.WavedataDB), oid, f, t, new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.CreateInstance(WavedataDB.OpenAccessEnhancedCreateInstance));
+            global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegisterType(typeof(global::DataSnap.WavedataDB), idType, infos, baseType, new global::Telerik.OpenAccess.RT.PersistentClassesRegistry.CreateInstance(WavedataDB.OpenAccessEnhancedCreateInstance));
             // Lists the seven persistent types registered together with this assembly.
             global::Telerik.OpenAccess.RT.PersistentClassesRegistry.RegisterAssembly(new global::System.Type[] {
                         typeof(global::DataSnap.WavedataDB),
@@ -421,11 +421,11 @@ namespace DataSnap
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public virtual void OpenAccessEnhancedCopyKeyFieldsFromObjectId(global::Telerik.OpenAccess.IObjectId oid) {
-            global::Telerik.OpenAccess.RT.OID.IntIdentity o = ((global::Telerik.OpenAccess.RT.OID.IntIdentity)(oid));
+            global::Telerik.OpenAccess.RT.OID.IntIdentity oidIntIdentity = ((global::Telerik.OpenAccess.RT.OID.IntIdentity)(oid));
             // The cast throws InvalidCastException for any identity other than IntIdentity. Uid1
             // is written directly, not through SetField, so taking the key from the identity is
             // never tracked as a change.
-            Uid1 = o.getKey();        }
+            Uid1 = oidIntIdentity.getKey();        }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
         public virtual global::Telerik.OpenAccess.IObjectId OpenAccessEnhancedNewObjectIdInstance() {

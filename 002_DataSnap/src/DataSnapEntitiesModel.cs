@@ -257,8 +257,8 @@ namespace DataSnap
                             // The only upgrade applied to an existing file is adding statuslog.
                             // Other schema changes reach only newly created databases.
                             sqlCmd.CommandText = "SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME='statuslog'";
-                            object obj = sqlCmd.ExecuteScalar();
-                            if (obj.ToString().Equals("0"))
+                            object tableCount = sqlCmd.ExecuteScalar();
+                            if (tableCount.ToString().Equals("0"))
                             {
                                 foreach (SettingsProperty allSettings in Settings.Default.Properties)
                                 {
@@ -527,12 +527,12 @@ namespace DataSnap
         /// </summary>
         public static Dictionary<string,string> ParseLabelDataPairs(string msg)
         {
-            var temp = msg.Split( new char[] { ' ' } );
+            var tokens = msg.Split( new char[] { ' ' } );
             var dict = new Dictionary<string, string>();
 
-            foreach( var s in temp )
+            foreach( var token in tokens )
             {
-                var pair = s.Split( new char[] { '=' } );
+                var pair = token.Split( new char[] { '=' } );
                 dict.Add( pair[ 0 ], pair[ 1 ] );
             }
 

@@ -1105,8 +1105,8 @@ namespace DataSnap.ViewModel
 
             foreach (string addr in addrs)
             {
-                var valid = Sensors.FirstOrDefault(o => o.Address.Equals(addr));
-                if (valid == null)
+                var inUse = Sensors.FirstOrDefault(o => o.Address.Equals(addr));
+                if (inUse == null)
                 {
                     if (foundSensors != null)
                     {

@@ -529,15 +529,15 @@ namespace DataSnap.ViewModel
                                         // If the batch opens with point data instead of a header,
                                         // the points continue a header stored earlier. That
                                         // header's waveid is found by sensorid and time.
-                                        var tmp = waveformlogs.FirstOrDefault();
-                                        if (tmp.IsWaveFormData)
+                                        var firstLog = waveformlogs.FirstOrDefault();
+                                        if (firstLog.IsWaveFormData)
                                         {
                                             cmd.CommandText = "SELECT waveid FROM waveheader WHERE sensorid=@sensorid AND time = @time";
                                             cmd.Prepare();
-                                            cmd.Parameters["@sensorid"].Value = (long)tmp.SensorId;
-                                            cmd.Parameters["@time"].Value = tmp.LogDateTime;
-                                            var sid = cmd.ExecuteScalar();
-                                            id = (sid == null) ? -1 : (long)sid;
+                                            cmd.Parameters["@sensorid"].Value = (long)firstLog.SensorId;
+                                            cmd.Parameters["@time"].Value = firstLog.LogDateTime;
+                                            var storedWaveId = cmd.ExecuteScalar();
+                                            id = (storedWaveId == null) ? -1 : (long)storedWaveId;
                                         }
                                     }
                                     // Order matters. Points are tied to the most recently inserted

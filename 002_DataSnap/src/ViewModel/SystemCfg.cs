@@ -507,14 +507,14 @@ namespace DataSnap.ViewModel
         /// </summary>
         public bool IsMatch( SystemCfg cfg )
         {
-            bool isDiffrenet = false;
+            bool isDifferent = false;
 
-            if (this.Interval != cfg.Interval) isDiffrenet = true;
-            else if (this.IdlePower != cfg.IdlePower) isDiffrenet = true;
-            else if (this.Name != cfg.Name) isDiffrenet = true;
-            else if (this.HasStatusLogFlag && (this.StatusLogFlag != cfg.StatusLogFlag)) isDiffrenet = true;
+            if (this.Interval != cfg.Interval) isDifferent = true;
+            else if (this.IdlePower != cfg.IdlePower) isDifferent = true;
+            else if (this.Name != cfg.Name) isDifferent = true;
+            else if (this.HasStatusLogFlag && (this.StatusLogFlag != cfg.StatusLogFlag)) isDifferent = true;
 
-            return !isDiffrenet;
+            return !isDifferent;
         }
 
         /// <summary>

@@ -264,14 +264,14 @@ namespace DataSnap.ViewModel
                         complete = true;
                         continue;
                     }
-                    var end1 = msg.IndexOf('|', begin + 1);
+                    var closingPipe = msg.IndexOf('|', begin + 1);
                     // An opening pipe without a closing one is left in the text as it is.
-                    if (end1 < 0)
+                    if (closingPipe < 0)
                     {
                         complete = true;
                         continue;
                     }
-                    end = end1 - begin;
+                    end = closingPipe - begin;
                     // Each |...| block is cut out and leaves an empty "||" in place. For "A=1 B=|x
                     // y| C=2" the text becomes "A=1 B=|| C=2" and messages holds "x y".
                     var message = msg.Substring(begin + 1, end - 1);
@@ -284,7 +284,7 @@ namespace DataSnap.ViewModel
                 msg = Regex.Replace(msg, @"\s+", " ");
                 //	parse the label data pairs
                 var tokens = msg.Split(' ');
-                var z = 0;
+                var messageIndex = 0;
                 foreach (var token in tokens)
                 {
                     var ld = token.Split('=');
@@ -300,8 +300,8 @@ namespace DataSnap.ViewModel
                             // appeared.
                             if (value == "||")
                             {
-                                value = messages[z];
-                                z++;
+                                value = messages[messageIndex];
+                                messageIndex++;
                             }
                         }
 

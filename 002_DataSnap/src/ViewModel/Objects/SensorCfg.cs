@@ -442,16 +442,16 @@ namespace DataSnap.ViewModel.Objects
             }
             if (list.ContainsKey(IDENTITY))
             {
-                var t = ParseIdentificationString(list[IDENTITY]);
-                if (t != null && !string.IsNullOrEmpty(t.ToString()))
+                var identity = ParseIdentificationString(list[IDENTITY]);
+                if (identity != null && !string.IsNullOrEmpty(identity.ToString()))
                 {
                     this.IdentityString = list[IDENTITY];
-                    this.Address = t.Item1;
-                    this.SDIVersion = t.Item2;
-                    this.Company = t.Item3;
-                    this.Model = t.Item4;
-                    this.Version = t.Item5;
-                    this.SerialNumber = t.Item6;
+                    this.Address = identity.Item1;
+                    this.SDIVersion = identity.Item2;
+                    this.Company = identity.Item3;
+                    this.Model = identity.Item4;
+                    this.Version = identity.Item5;
+                    this.SerialNumber = identity.Item6;
 
                     UInt32 cid = 0;
                     if(UInt32.TryParse(this.SerialNumber, out cid))

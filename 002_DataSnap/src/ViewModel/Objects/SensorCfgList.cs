@@ -191,7 +191,7 @@ namespace DataSnap.ViewModel.Objects
 
                 if( sensors[ 0 ].Contains( "BUSY" ) )
                 {
-                    log.DebugFormat( "FindAllDalvanixSensors got a BUSY response", new object[ 0 ] );
+                    log.DebugFormat( "FindAllDalvanixSensors got a BUSY response" );
                     string[] busy = System.Text.RegularExpressions.Regex.Split( sensors[ 0 ], "=" );
                     int sleepTime = 0;
                     if( Int32.TryParse( busy[ 1 ], out sleepTime ) )

@@ -106,7 +106,7 @@ namespace DataSnap.ViewModel.Objects
             get
             {
                 if (!Manufacturer.ToLower().Contains("dalvanix")) return false;
-                else return true || false;
+                else return true;
             }
         }
 
@@ -118,7 +118,7 @@ namespace DataSnap.ViewModel.Objects
             get
             {
                 if (!Model.ToLower().Contains("datasnap")) return false;
-                else return true || false;
+                else return true;
             }
         }
 

@@ -26,7 +26,7 @@ namespace DataSnap.ViewModel
             var t = System.Convert.ToInt32(time, 16);
             var v = System.Convert.ToInt32(voltage, 16);
             Time = t * 5;
-            Voltage = v * 1.4648436f;
+            Voltage = v * SensorLog.SCALE_FACTOR;
 
         }
 

@@ -196,7 +196,7 @@ namespace SnapView
                         // first Prepare.
                         cmd.Prepare();
                         
-                        bool _emptyReadingFound;
+                        bool anyReadingSet;
                         foreach (var o in snapinfo)
                         {
                             cmd.Parameters["@snapid"].Value = o.SnapId;
@@ -229,25 +229,25 @@ namespace SnapView
                                 cmd.Parameters["@sensorsn"].Value = DBNull.Value;
                             }
 
-                            // Despite its name, this flag is true when at least one of the five
+                            // This flag is true when at least one of the five
                             // labels is non-empty. If any label is set, the blank ones are stored
                             // as NULL. Only a sensor with all five blank gets the five default
                             // labels from the app resources. For example, ("Temp", "", null, "",
                             // "") stores "Temp" and then four NULLs.
-                            _emptyReadingFound = false;
+                            anyReadingSet = false;
                             if (  (!string.IsNullOrEmpty(o.Reading1)) || (!string.IsNullOrEmpty(o.Reading2)) ||
                                     (!string.IsNullOrEmpty(o.Reading3)) || (!string.IsNullOrEmpty(o.Reading4)) ||
                                     (!string.IsNullOrEmpty(o.Reading5))
                                 )
                             {
-                                _emptyReadingFound = true;
+                                anyReadingSet = true;
                             }
 
                             if (!string.IsNullOrEmpty(o.Reading1))
                             {
                                 cmd.Parameters["@r1"].Value = o.Reading1;
                             }
-                            else if (_emptyReadingFound)
+                            else if (anyReadingSet)
                             {
                                 cmd.Parameters["@r1"].Value = DBNull.Value;
                             }
@@ -260,7 +260,7 @@ namespace SnapView
                             {
                                 cmd.Parameters["@r2"].Value = o.Reading2;
                             }
-                            else if (_emptyReadingFound)
+                            else if (anyReadingSet)
                             {
                                 cmd.Parameters["@r2"].Value = DBNull.Value;
                             }
@@ -273,7 +273,7 @@ namespace SnapView
                             {
                                 cmd.Parameters["@r3"].Value = o.Reading3;
                             }
-                            else if (_emptyReadingFound)
+                            else if (anyReadingSet)
                             {
                                 cmd.Parameters["@r3"].Value = DBNull.Value;
                             }
@@ -286,7 +286,7 @@ namespace SnapView
                             {
                                 cmd.Parameters["@r4"].Value = o.Reading4;
                             }
-                            else if (_emptyReadingFound)
+                            else if (anyReadingSet)
                             {
                                 cmd.Parameters["@r4"].Value = DBNull.Value;
                             }
@@ -299,7 +299,7 @@ namespace SnapView
                             {
                                 cmd.Parameters["@r5"].Value = o.Reading5;
                             }
-                            else if (_emptyReadingFound)
+                            else if (anyReadingSet)
                             {
                                 cmd.Parameters["@r5"].Value = DBNull.Value;
                             }

@@ -90,9 +90,9 @@ namespace SnapView
         /// <summary>
         /// Set the MultiLine Loading Message displayed in the Splash Window.
         /// </summary>
-        public static void Loading(string test)
+        public static void Loading(string text)
         {
-            splash.txtStatus.Text = test;
+            splash.txtStatus.Text = text;
             Refresh(splash.txtStatus);
         }
 

@@ -769,7 +769,7 @@ namespace SnapView.ViewModel
                                             SensorLogList logList = new SensorLogList(dsVM.SystemId, datagramLogs);
                                             logList.Save();
                                             //update the Max Log ID processed.
-                                            dbMaxLogId = ((IList<SensorLog>)logList).Max(o => o.LogId);
+                                            dbMaxLogId = logList.Max(o => o.LogId);
                                             //keep track of total records requested
                                             intReadCount = logList.Count;
 

@@ -472,7 +472,7 @@ namespace SnapView.Helpers
 
                 // Reading stops at the first line that fails to parse, or once the list holds 12
                 // waveforms.
-                while (!sr.EndOfStream && !load_failure && (WaveformList.Count < 12))
+                while (!sr.EndOfStream && !load_failure && (WaveformList.Count < WaveformGatherView.MAX_WAVEFORMS))
                 {
                     WaveformSeries data = null;
                     workstring = sr.ReadLine();

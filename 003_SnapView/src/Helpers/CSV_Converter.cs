@@ -37,7 +37,7 @@ namespace SnapView.Helpers
         public const int idxH1_Time = 1;
         public const int idxH1_Serial = 2;
         public const int idxH1_Lat = 3;
-        public const int idxH1_Log = 4;
+        public const int idxH1_Lon = 4;
         public const int idxH1_Model = 5;
         public const int idxH1_Tag = 6;
         public const int idxH1_VWC = 7;
@@ -53,7 +53,7 @@ namespace SnapView.Helpers
         public const int idxH2_Model = 2;
         public const int idxH2_Serial = 3;
         public const int idxH2_Lat = 4;
-        public const int idxH2_Log = 5;
+        public const int idxH2_Lon = 5;
         public const int idxH2_VWC = 6;
         public const int idxH2_Temp = 7;
         public const int idxH2_Perm = 8;
@@ -361,7 +361,7 @@ namespace SnapView.Helpers
             wvfm.Tag = split[idxH1_Tag];
             wvfm.reading = new BinaryXBReading();
             if (split[idxH1_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH1_Lat], CultureInfo.InvariantCulture);
-            if (split[idxH1_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH1_Log], CultureInfo.InvariantCulture);
+            if (split[idxH1_Lon].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH1_Lon], CultureInfo.InvariantCulture);
             wvfm.reading.data = new List<double>();
             if (split[idxH1_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_VWC], CultureInfo.InvariantCulture));
             if (split[idxH1_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH1_Temp], CultureInfo.InvariantCulture));
@@ -408,7 +408,7 @@ namespace SnapView.Helpers
             wvfm.Tag = split[idxH2_Tag];
             wvfm.reading = new BinaryXBReading();
             if (split[idxH2_Lat].Length > 0) wvfm.reading.Latitude = Convert.ToDouble(split[idxH2_Lat], CultureInfo.InvariantCulture);
-            if (split[idxH2_Log].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH2_Log], CultureInfo.InvariantCulture);
+            if (split[idxH2_Lon].Length > 0) wvfm.reading.Longitude = Convert.ToDouble(split[idxH2_Lon], CultureInfo.InvariantCulture);
             wvfm.reading.data = new List<double>();
             if (split[idxH2_VWC].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_VWC], CultureInfo.InvariantCulture));
             if (split[idxH2_Temp].Length > 0) wvfm.reading.data.Add(Convert.ToDouble(split[idxH2_Temp], CultureInfo.InvariantCulture));

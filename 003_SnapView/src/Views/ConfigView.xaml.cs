@@ -686,8 +686,8 @@ namespace SnapView.Views
                     IsBusy = true;
                     System.Windows.Forms.Application.DoEvents();
                     //See if this sensor is in our list of descriptions
-                    var items = Globals.vm.ContextSnapView.ReadingDBs.Where(o => o.Name.Equals(SelectedSensor.CompanyModel)).FirstOrDefault();
-                    if (items == null)
+                    var reading = Globals.vm.ContextSnapView.ReadingDBs.Where(o => o.Name.Equals(SelectedSensor.CompanyModel)).FirstOrDefault();
+                    if (reading == null)
                     {
                         // A default is offered only when no entry exists yet and at least one of
                         // the five descriptions is non-empty.

@@ -244,12 +244,12 @@ namespace SnapView.Views
                     List<SnapView.ViewModel.SensorSnap> lSensorSnap = Globals.vm.GetSensorsFromFolderDB(s.SnapId);
                     foreach (SnapView.ViewModel.SensorSnap sens in lSensorSnap.OrderBy(o => o.SensorName))
                     {
-                        RadTreeViewItem rt2 = new RadTreeViewItem();
-                        rt2.Header = sens.SensorName;
-                        rt2.Tag = sens;
-                        rt2.ToolTip = string.Format("{0}\n{1} {2}", sens.SensorName, SnapView.Resources.App.SNColon, sens.SensorSerialNumber);
-                        rt2.ItemContainerStyle = Application.Current.FindResource("RadTreeViewItemData") as Style;
-                        rtiSnap.Items.Add(rt2);
+                        RadTreeViewItem rtiSensor = new RadTreeViewItem();
+                        rtiSensor.Header = sens.SensorName;
+                        rtiSensor.Tag = sens;
+                        rtiSensor.ToolTip = string.Format("{0}\n{1} {2}", sens.SensorName, SnapView.Resources.App.SNColon, sens.SensorSerialNumber);
+                        rtiSensor.ItemContainerStyle = Application.Current.FindResource("RadTreeViewItemData") as Style;
+                        rtiSnap.Items.Add(rtiSensor);
                     }
                     treeSensor.Items.Add(rtiSnap);
                 }

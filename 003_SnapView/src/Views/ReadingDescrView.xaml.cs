@@ -48,9 +48,9 @@ namespace SnapView.Views
 
                     // Deletes are only marked here and committed once below. If any step throws,
                     // the error is logged and shown, and the pending changes are cleared.
-                    foreach (var ex in grdReadings.SelectedItems)
+                    foreach (var item in grdReadings.SelectedItems)
                     {
-                        ReadingDB reading = (ReadingDB)ex;
+                        ReadingDB reading = (ReadingDB)item;
 
                         Globals.vm.ContextSnapView.Delete(reading);
                     }

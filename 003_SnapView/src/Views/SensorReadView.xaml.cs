@@ -633,8 +633,8 @@ namespace SnapView.Views {
         /// its sensors; the first logger with that SystemId is used.
         /// </summary>
         private void chkSnapSelected_Checked(object sender, RoutedEventArgs e) {
-            System.Windows.Controls.CheckBox chkSensor = e.Source as System.Windows.Controls.CheckBox;
-            String sysid = chkSensor.Tag.ToString();
+            System.Windows.Controls.CheckBox chkSnap = e.Source as System.Windows.Controls.CheckBox;
+            String sysid = chkSnap.Tag.ToString();
             //find the snap that matches that id
             DataSnapViewModel snap = Snaps.FirstOrDefault(o => o.SystemId.Equals(sysid));
             if (snap != null) {
@@ -648,8 +648,8 @@ namespace SnapView.Views {
         /// Unchecking a logger clears the selection of all of its sensors.
         /// </summary>
         private void chkSnapSelected_Unchecked(object sender, RoutedEventArgs e) {
-            System.Windows.Controls.CheckBox chkSensor = e.Source as System.Windows.Controls.CheckBox;
-            String sysid = chkSensor.Tag.ToString();
+            System.Windows.Controls.CheckBox chkSnap = e.Source as System.Windows.Controls.CheckBox;
+            String sysid = chkSnap.Tag.ToString();
             //find the snap that matches that id
             DataSnapViewModel snap = Snaps.FirstOrDefault(o => o.SystemId.Equals(sysid));
             if (snap != null) {

@@ -658,7 +658,7 @@ namespace SnapView.Views
         //--------------------------------------HBWaveformDecoder.DecodeWaveform
         public List<WaveFormCoordinate> DecodeWaveform(byte[] Rawdata)
         {
-            List<WaveFormCoordinate> l0 = new List<WaveFormCoordinate>();
+            List<WaveFormCoordinate> coordinates = new List<WaveFormCoordinate>();
             RLEW_InitDecode(Rawdata);
             int Amp;
             int oldPlotTime;
@@ -675,10 +675,10 @@ namespace SnapView.Views
                 if (Amp >= 0)
                 {
                     WaveFormCoordinate wfc = new WaveFormCoordinate((UInt16)oldPlotTime, (UInt16)Amp);
-                    l0.Add(wfc);
+                    coordinates.Add(wfc);
                 }
             }
-            return l0;
+            return coordinates;
         }
     }
     //-----------------------------------------------------

@@ -502,15 +502,15 @@ namespace SnapView.Views
                         suppressSDI12 = true;
                     }
 
-                    foreach (DataSnap.ViewModel.Objects.SensorCfg snap in vm.Sensors)
+                    foreach (DataSnap.ViewModel.Objects.SensorCfg sensorCfg in vm.Sensors)
                     {
                         // Cancellation ends only this logger's sensor loop, and the finally below
                         // closes its port.
                         if (WaveformListWorker.CancellationPending)
                             break;
-                        WaveformSensor sensor = new WaveformSensor(snap);
+                        WaveformSensor sensor = new WaveformSensor(sensorCfg);
                         // See if sensor supports waveamp
-                        if (snap.IsDalvanixSensor && myProtocol.SDI12WaveAmp(snap.Address, 0) >= 0)
+                        if (sensorCfg.IsDalvanixSensor && myProtocol.SDI12WaveAmp(sensorCfg.Address, 0) >= 0)
                         {
                             sensor.isWaveAmpEnabled = true;
                             // Check for XB?! support of measurements
@@ -522,10 +522,10 @@ namespace SnapView.Views
                                 // The XB! probe is tried only for SDI version 14 or higher. Any
                                 // exception here, including a version string Convert.ToByte cannot
                                 // parse, leaves image support off.
-                                if (Convert.ToByte(snap.SDIVersion) >= 14)
+                                if (Convert.ToByte(sensorCfg.SDIVersion) >= 14)
                                 {
                                     SDI12MeasureCmdResponse resp = myProtocol.SDI12StartMeasurement(
-                                                                                snap.Address + "XB!",
+                                                                                sensorCfg.Address + "XB!",
                                                                                 true,
                                                                                 null);
                                     if (resp.Successful)
@@ -590,8 +590,8 @@ namespace SnapView.Views
                 do
                 {
                     newHandler = handler;
-                    PropertyChangedEventHandler removeHandler = (PropertyChangedEventHandler)Delegate.Combine(newHandler, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref wvGvPropChanged, removeHandler, newHandler);
+                    PropertyChangedEventHandler combinedHandler = (PropertyChangedEventHandler)Delegate.Combine(newHandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref wvGvPropChanged, combinedHandler, newHandler);
                 } while (handler != newHandler);
             }
 
@@ -917,16 +917,16 @@ namespace SnapView.Views
             }
             else
             {
-                WaveformSensor cfg = (WaveformSensor)item.Tag;
+                WaveformSensor sensor = (WaveformSensor)item.Tag;
                 // Image support takes precedence when a sensor offers both modes.
-                if (cfg.isImageEnabled)
+                if (sensor.isImageEnabled)
                 {
                     WaveformLowspeed.Visibility = System.Windows.Visibility.Collapsed;
                     WaveformHighspeed.Visibility = System.Windows.Visibility.Visible;
                     WaveformNoSensors.Visibility = System.Windows.Visibility.Collapsed;
                     btnGetWaveform.Visibility = System.Windows.Visibility.Visible;
                 }
-                else if (cfg.isWaveAmpEnabled)
+                else if (sensor.isWaveAmpEnabled)
                 {
                     WaveformLowspeed.Visibility = System.Windows.Visibility.Visible;
                     WaveformHighspeed.Visibility = System.Windows.Visibility.Collapsed;

@@ -827,8 +827,7 @@ namespace SnapView.Views
         private static bool IsTextAllowed(String text)
         {
             Regex regex = new Regex(@"[^!|]+");// allow everything but ! and |
-            bool bReturn = regex.IsMatch(text);
-            return bReturn;
+            return regex.IsMatch(text);
         }
 
         /// <summary>

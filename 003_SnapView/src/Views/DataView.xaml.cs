@@ -263,7 +263,7 @@ namespace SnapView.Views
                // Every visible row gets this same factor, so visible tables share the height
                // equally. Two visible tables get 2* each, so each takes half; only the equality
                // matters, not the number.
-               gridSection = new GridLength((double)visibleSections, GridUnitType.Star);
+               gridSection = new GridLength(visibleSections, GridUnitType.Star);
            }
            else
            {

@@ -193,7 +193,7 @@ namespace SnapView.Views
                 NewSeries();
             Telerik.Charting.ScatterDataPoint sdp = new Telerik.Charting.ScatterDataPoint();
             sdp.XValue = (double)t * 5; // time in 5ps steps
-            sdp.YValue = (double)a;
+            sdp.YValue = a;
             series.DataPoints.Add(sdp);
 		}
         //-----------------------------------
@@ -519,7 +519,7 @@ namespace SnapView.Views
             Count = 0;
             Index = 0;
             Step = 1;
-            SDVal = (sbyte)0;
+            SDVal = 0;
         }
         //-------------------------------------------------HBWaveformDecoder.RLEW_DecodeOne
         private int RLEW_DecodeOne()
@@ -529,7 +529,7 @@ namespace SnapView.Views
                 byte BufVal;
                 do
                 {
-                    BufVal = (byte)1; //always set (and indicates valid amplitude) unless if we see a time value
+                    BufVal = 1; //always set (and indicates valid amplitude) unless if we see a time value
 
                     // Running out of data ends decoding only once pending repeats are spent. A
                     // code cut short at the buffer end throws inside the try, which sets
@@ -609,7 +609,7 @@ namespace SnapView.Views
                             // The absolute value is built the same way, so it is 0 to 4095. SDVal
                             // is cleared so that repeats of this value add nothing.
                             Value = (ushort)((Value << 8) + Buf[this.Index++]);
-                            SDVal = (sbyte)0;                // reset the SDVal for the times this value is repeated 
+                            SDVal = 0;                // reset the SDVal for the times this value is repeated 
                         }
                     }
                 } while (BufVal == 0);
@@ -670,7 +670,7 @@ namespace SnapView.Views
             {
                 // The point is placed at the start of its slot, so PlotTime is read before
                 // RLEW_DecodeNext advances it.
-                oldPlotTime = (int)PlotTime;
+                oldPlotTime = PlotTime;
                 Amp = RLEW_DecodeNext(XStep);
                 if (Amp >= 0)
                 {

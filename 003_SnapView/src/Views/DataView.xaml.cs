@@ -172,7 +172,7 @@ namespace SnapView.Views
 
                 RadTreeViewItem statusItem = new RadTreeViewItem();
                 statusItem.Header = App.Status;
-                    statusItem.Tag = new SensorSnap(snap.SnapId, snap.SnapName, 0, 3);
+                    statusItem.Tag = new SensorSnap(snap.SnapId, snap.SnapName, 0, (byte)DataSnapEnums.LogType.SensorConfigurationEntry);
                     statusItem.ItemContainerStyle = Application.Current.FindResource("RadTreeViewItemData") as Style;
                     item.Items.Add(statusItem);
 
@@ -429,7 +429,7 @@ namespace SnapView.Views
 
                         // Status is recognised here by LogType 3. LoadTree builds status tags with
                         // 3 as the last constructor argument and error tags with 0.
-                        if (ss.LogType == 3)
+                        if (ss.LogType == (byte)DataSnapEnums.LogType.SensorConfigurationEntry)
                         {
                             List<SensorLog> statusLogs = dsvm.GetStatusLogs(ss.SnapName, ss.SnapId);
                             foreach (SensorLog sl in statusLogs)

@@ -174,7 +174,6 @@ namespace Dalvanix.WASUP
         public byte[] Read(int bytesToRead, int MaxSize)
         {
             List<byte> retBytes = new List<byte>();
-            int cumBytesRead = 0;
             int bytes = bytesToRead;
             while (bytes > 0)
             {
@@ -188,7 +187,6 @@ namespace Dalvanix.WASUP
                 {
                     byte[] b = UnlimitedRead(MaxSize);
                     retBytes.AddRange(b);
-                    cumBytesRead += b.Length;
                     bytes -= b.Length;
                     if (b.Length == 0)
                         break;

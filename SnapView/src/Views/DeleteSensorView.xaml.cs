@@ -55,7 +55,6 @@ namespace SnapView.Views
                     treeParent.ItemContainerStyle = Application.Current.FindResource("RadTreeViewItemData") as Style;
                     treeParent.ItemsOptionListType = OptionListType.Default;
                     treeParent.IsExpanded = true;
-                    treeParent.IsExpanded = true;
                     List<SensorSnap> sensorLst = Globals.vm.GetSensorsFromFolderDB(snap.SnapId);
                     foreach (SensorSnap childSnap in sensorLst.OrderBy(o => o.SensorName))
                     {

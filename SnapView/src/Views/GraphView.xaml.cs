@@ -276,7 +276,6 @@ namespace SnapView.Views
         /// </summary>
         private void UpdateSeries() {
             try {
-                int maxitems = 0;
                 foreach (var item in this.ActiveSeries) {
                         SensorLogList ldata = new global::DataSnap.ViewModel.SensorLogList();
                         // The old list is emptied and replaced by a fresh one. ItemsSource is then
@@ -286,7 +285,6 @@ namespace SnapView.Views
                         ldata.AddRange(folderPage.GetSensorLogs(item.Value.Snap.SnapName, item.Value.Snap.SnapId, item.Value.Snap.SensorId, item.Value.Snap.SensorName, Globals.vm.SelectionStart, Globals.vm.SelectionEnd));
                         item.Value.Logs = ldata;
                         var s = GetSeries(item.Value.UID);
-                        if (ldata.Count > maxitems) { maxitems = ldata.Count; }
                         s.ItemsSource = ldata;
                 }
                 SetChartYView();
